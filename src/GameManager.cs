@@ -1,0 +1,60 @@
+using UnityEngine;
+
+public class GameManager : MonoBehaviour
+{
+    public GameObject player;
+    public Transform spawn;
+    public bool enableLight = false;
+    public Transform checkpoint;
+    public GUIText startText;
+
+    GameCamera cam;
+    GameObject newPlayer;
+
+    private float startTime = 4f;
+
+    // Use this for initialization
+    void Start()
+    {
+        cam = GetComponent<GameCamera>();
+        AudioListener.pause = Constants.soundOn ? false : true;
+
+        SpawnPlayer();
+    }
+
+    void Update()
+    {
+        Object.Destroy(startText);
+        newPlayer.GetComponent<PlayerControl>().controlEnabled = true;
+        GetComponent<ScoreAndControls>().gameStarted = true;
+    }
+
+    public void SpawnPlayer()
+    {
+        Transform spn;
+
+        // The checkpoint is used only when it is assigned and the spawnOnCheckpoint flag is set.
+        if (checkpoint != null && Constants.spawnOnCheckpoint)
+        {
+            spn = checkpoint;
+        }
+        else
+        {
+            spn = spawn;
+        }
+
+        newPlayer = Instantiate(player, spn.position, Quaternion.identity) as GameObject;
+        Constants.player = newPlayer;
+        // The player is parented to the spawn point's parent, so it moves with that object.
+        newPlayer.transform.parent = spn.parent;
+
+        // The camera needs the new instance as its target, because the player prefab itself is
+        // never in the scene.
+        cam.SetTarget(newPlayer.transform);
+
+        if (enableLight && newPlayer.transform.FindChild("BaseLight") != null)
+        {
+            newPlayer.transform.FindChild("BaseLight").gameObject.SetActive(true);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Unmutes audio and loads the scene named in Constants.loadLevelName at once.
+/// </summary>
+public class LoadingLevelSimple : MonoBehaviour {
+
+	public GUISkin skin;
+
+	// Use this for initialization
+	void Start () {
+		AudioListener.pause = false;
+
+		Application.LoadLevel(Constants.loadLevelName);
+	}
+
+}

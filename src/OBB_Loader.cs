@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour; attaching it does nothing.
+/// </summary>
+public class OBB_Loader : MonoBehaviour {
+	
+	void Start () {
+	}
+}
