@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Loads levelName in the background with activation held back, so the scene does not switch on by
-/// itself.
+/// Loads levelName in the background with activation held back until a click or touch once the
+/// count shows 100%.
 /// </summary>
 public class LoadingLevel : MonoBehaviour {
 	public string levelName;
@@ -17,17 +17,18 @@ public class LoadingLevel : MonoBehaviour {
 	}
 
 	void OnGUI(){
-		int aa = 0;
 		if (progress<=100)
 		{
 			// Displayed progress is timed, 25 per second, reaching 100 in about four seconds
-			// whatever the real load state.
+			// whatever the real load state; it stays at 100 once reached.
 			progress +=Time.deltaTime*25;
-			aa = Mathf.RoundToInt(progress);
 		}
-		// An async load with activation disabled stops at 0.9.
+		int aa = Mathf.Min(Mathf.RoundToInt(progress), 100);
+		// An async load with activation disabled stops at 0.9; a click or touch then lets it in.
 		if (AsOp.progress == 0.9f && aa == 100) {
 			GUI.Label(new Rect(Screen.width/2-100, Screen.height/2+100, 200, 200),"Touch to continue");
+			if (Input.GetMouseButtonDown(0) || (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began))
+				AsOp.allowSceneActivation = true;
 		}
 		if (AsOp!=null)
 		{

@@ -79,6 +79,7 @@ public class PlayerControl : MonoBehaviour
                 buttonRight = temp.transform.FindChild("ButtonRight").transform;
                 buttonJump = temp.transform.FindChild("ButtonJump").transform;
                 buttonDown = temp.transform.FindChild("ButtonDown").transform;
+                foreach (TouchLogic button in temp.GetComponentsInChildren<TouchLogic>()) button.player = transform;
            
         }
         

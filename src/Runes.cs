@@ -14,8 +14,7 @@ public class Runes : MonoBehaviour
 	public Texture texRuneLight;
 	public Texture texRuneLife;
 	/// <summary>
-	/// Multiplier read by fruit collection; reset to 1 when the reach rune ends, and also when the
-	/// light rune ends.
+	/// Multiplier read by fruit collection; reset to 1 when the reach rune ends.
 	/// </summary>
 	[HideInInspector] public float runeReachValue = 1f;
 	public bool hasImmortal = false; // immortal player
@@ -206,7 +205,6 @@ public class Runes : MonoBehaviour
 	{
 		hasLight = false;
 		curTimeLight = 0;
-		runeReachValue = 1f;
 		transform.FindChild("BonusLight").gameObject.SetActive(false);
 	}
 	
@@ -237,7 +235,6 @@ public class Runes : MonoBehaviour
 		float xpos = 0f;
 		// Start x centres runesCount icons of width w with gaps g: the left edge is half the
 		// screen width minus (n*w + (n-1)*g)/2. Example: 2 icons, w 60, g 4 gives centre minus 62.
-		// With 6 or 7 active runes no case matches and the row starts at x 0.
 		switch (runesCount)
 		{
 			case 0: 
@@ -257,6 +254,12 @@ public class Runes : MonoBehaviour
 				break;
 			case 5:
 				xpos = Screen.width/2f - 2 * texRuneImmortal.width * scale - 2 * gap - texRuneImmortal.width * scale/2;
+				break;
+			case 6:
+				xpos = Screen.width/2f - 3 * texRuneImmortal.width * scale - 2.5f * gap;
+				break;
+			case 7:
+				xpos = Screen.width/2f - 3 * texRuneImmortal.width * scale - 3 * gap - texRuneImmortal.width * scale/2;
 				break;
 				
 		}
