@@ -175,6 +175,12 @@ public static class Levels
 		var bird = birdObject.AddComponent<RandomAnimation>();
 		bird.minTime = 0.5f;
 		bird.maxTime = 1;
+		GameObject fish = Obj("Fish", -8, -6);
+		Body(fish);
+		var jumps = fish.AddComponent<MovePlatformY>();
+		jumps.distance = 1;
+		jumps.moveUp = true;
+		fish.AddComponent<FlipObject>();
 		GameObject clouds = Obj("Clouds", 0, 4);
 		clouds.AddComponent<Renderer>().size = new Vector2(40, 4);
 		var scroll = clouds.AddComponent<ScrollBackground>();
@@ -193,7 +199,7 @@ public static class Levels
 		k.Rune("Light", 2.5f, 0.6f, 1, 1).LightRune = true;
 		k.Fruit("Fruit1", 5, 0.6f);
 		EatRune magic = k.Rune("MagicRune", 0, 0, 3, 0.5f, k.prefabs);
-		magic.ImmortalRune = magic.SpeedRune = magic.PowerRune = magic.SlowRune = magic.ReachRune = magic.LightRune = magic.LifeRune = true;
+		magic.ImmortalRune = magic.SpeedRune = magic.PowerRune = magic.SlowRune = magic.ReachRune = magic.LightRune = true;
 		var spawner = k.Thing("RuneTrigger", 7, 0.6f, 0.5f, 2, null, true).AddComponent<SpawnRune>();
 		spawner.Rune = magic.gameObject;
 		spawner.Spawn = Obj("RuneSpawn", 11, 0.6f).transform;
@@ -239,7 +245,6 @@ public static class Levels
 		y.moveUp = true;
 		y.soundUp = k.a.Clip("platform_up");
 		y.soundDown = k.a.Clip("platform_down");
-		lift.AddComponent<FlipObject>();
 		GameObject elevator = k.Thing("Elevator", 27, -5, 2, 0.6f, "Ground");
 		Body(elevator);
 		var still = elevator.AddComponent<MovePlatformY>();
@@ -386,7 +391,7 @@ public static class Levels
 	{
 		k.Fruit("Fruit1", 1.5f, 0.6f);
 		var cave = k.Thing("CaveMouth", 3, 0.6f, 0.5f, 2, null, true).AddComponent<CaveEnter>();
-		cave.caveExit = Obj("CaveExit", 40, -10).transform;
+		cave.caveExit = Obj("CaveExit", 20, -10).transform;
 		cave.musicVolume = 0.3f;
 
 		GameObject glider = k.Thing("Glider", -3, 0.6f, 1, 0.5f);

@@ -119,7 +119,7 @@ public static class Scenes
 	}
 
 	/// <summary>Level buttons stand 2 units apart from x -8 at y 1 (level n at screen x 64 + 144 (n - 1),
-	/// y 432 before the map slides); the bonus level's button is at x -8, y -2.</summary>
+	/// y 432 before the map slides); the bonus level's button is at x 0, y -2 (screen 640, 216).</summary>
 	static void Map(Assets a)
 	{
 		Build.Camera(0, 0);
@@ -133,7 +133,7 @@ public static class Scenes
 			Build.Box(button, 1, 1);
 			button.AddComponent<LevelNumber>().level = i;
 		}
-		GameObject bonus = Build.Obj("BonusLevel", -8, -2, map.transform);
+		GameObject bonus = Build.Obj("BonusLevel", 0, -2, map.transform);
 		bonus.AddComponent<Animator>();
 		Build.Box(bonus, 1, 1);
 		bonus.AddComponent<LevelNumber>().level = 0;

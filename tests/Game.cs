@@ -1,0 +1,38 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Runs the host program as a player would, each test with its own PlayerPrefs file and a fixed seed.</summary>
+public abstract class Game
+{
+	protected readonly string prefs = Path.GetTempFileName();
+	protected readonly StringWriter output = new StringWriter();
+	protected Host host;
+
+	protected void Save(string key, int value) { PlayerPrefs.path = prefs; PlayerPrefs.SetInt(key, value); }
+
+	protected void Run(params string[] commands) { foreach (string c in commands) host.Run(c); }
+
+	protected void Start() { host = new Host(output, prefs, 1); }
+
+	/// <summary>The start-up screen, then the menu.</summary>
+	protected void ToMenu() { Start(); Run("frames 212", "mousedown", "frames 2"); }
+
+	/// <summary>From the menu through the map into a level, the saved current level set to it.</summary>
+	protected void ToLevel(int level)
+	{
+		Save("isShowIntro", 1);
+		Save("CurrentLevel", level);
+		ToMenu();
+		Run("click buttonPlay", "frames 2", "click buttonGo", "frames 4");
+	}
+
+	protected string Said { get { return output.ToString(); } }
+	protected int Heard(string clip) { return Said.Split('\n').Count(l => l.Trim() == "sound: " + clip); }
+	protected static GameObject Find(string name) { return Engine.objects.FirstOrDefault(o => o.name == name); }
+	protected static GameObject Player { get { return GameObject.Find("Player(Clone)"); } }
+	protected static string[] Drawn(string kind) { return GUI.drawn.Where(r => r.kind == kind).Select(r => r.style + ":" + r.text).ToArray(); }
+}
