@@ -16,17 +16,18 @@ public abstract class Game
 
 	protected void Run(params string[] commands) { foreach (string c in commands) host.Run(c); }
 
-	protected void Start() { host = new Host(output, prefs, 1); }
+	/// <summary>A start of the program, on a phone when platform says so.</summary>
+	protected void Start(string platform = "WindowsPlayer") { host = new Host(output, prefs, 1); Run("platform " + platform); }
 
 	/// <summary>The start-up screen, then the menu.</summary>
-	protected void ToMenu() { Start(); Run("frames 212", "mousedown", "frames 2"); }
+	protected void ToMenu(string platform = "WindowsPlayer") { Start(platform); Run("frames 212", "touch 0 0 Began", "frames 2"); }
 
 	/// <summary>From the menu through the map into a level, the saved current level set to it.</summary>
-	protected void ToLevel(int level)
+	protected void ToLevel(int level, string platform = "WindowsPlayer")
 	{
 		Save("isShowIntro", 1);
 		Save("CurrentLevel", level);
-		ToMenu();
+		ToMenu(platform);
 		Run("click buttonPlay", "frames 2", "click buttonGo", "frames 4");
 	}
 

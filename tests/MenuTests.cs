@@ -24,8 +24,7 @@ public class MenuTests : Game
 	{
 		Save("PrehistoricStory_SoundOff", 1);
 		Save("CurrentLevel", 4);
-		Start();
-		Run("platform Android", "frames 212", "touch 10 10 Began", "frames 2");
+		ToMenu("Android");
 		Assert.True(Constants.isPlatformGame);
 		Assert.False(Constants.soundOn);
 		Assert.True(AudioListener.pause);

@@ -1,0 +1,120 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 16 to 28: playing a level.</summary>
+public class PlayTests : Game
+{
+	static PlayerControl Control { get { return Player.GetComponent<PlayerControl>(); } }
+	static ScoreAndControls Score { get { return Camera.main.GetComponent<ScoreAndControls>(); } }
+
+	[Fact]
+	public void LevelStartSpawnsThePlayerAndTheCameraFollowsIt()
+	{
+		ToLevel(1);
+		Assert.Equal(new Vector3(0, 0.6f, 0), Player.transform.position);
+		Assert.True(Constants.player == Player);
+		Assert.True(Control.controlEnabled);
+		Assert.Equal(new[] { "box:00000000", "box:00:00" }, new[] { Drawn("label")[0], Drawn("label")[5] });
+		Run("axis Horizontal 1", "frames 40", "axis Horizontal 0", "frames 20");
+		Assert.Equal(Player.transform.position.x, Camera.main.transform.position.x, 3);
+		Assert.Contains("box:00:01", Drawn("label"));
+	}
+
+	[Fact]
+	public void WalkMovesAndTurnsThePlayerAndIdleStartsTheWaitAnimation()
+	{
+		ToLevel(1);
+		Run("axis Horizontal -1", "frames 10");
+		Assert.Equal(new Vector2(-4, 0), Player.rigidbody2D.velocity);
+		Assert.Equal(-1, Player.transform.localScale.x);
+		Run("axis Horizontal 1", "frames 2");
+		Assert.Equal(1, Player.transform.localScale.x);
+		Run("axis Horizontal 0", "frames 240");
+		Assert.False(Player.GetComponent<Animator>().GetBool("isWaiting"));
+		Run("frames 20");
+		Assert.True(Player.GetComponent<Animator>().GetBool("isWaiting"));
+	}
+
+	[Fact]
+	public void JumpWorksOnlyOnTheGround()
+	{
+		ToLevel(1);
+		Run("button Jump", "frames 1");
+		Assert.Equal(12, Player.rigidbody2D.velocity.y, 3);
+		Assert.Equal(1, Heard("jump"));
+		Run("frames 10", "button Jump", "frames 1");
+		Assert.Equal(1, Heard("jump"));
+		Assert.Equal(12, Player.rigidbody2D.velocity.y, 3);
+	}
+
+	[Fact]
+	public void DropMakesThePlatformATriggerAndAOneWayPlatformIsSolidOnlyWhenNotRising()
+	{
+		ToLevel(3);
+		Run("button Drop", "frames 1");
+		Assert.True(GameObject.Find("Plank").collider2D.isTrigger);
+		Run("button Jump", "frames 8");
+		Assert.True(Player.rigidbody2D.velocity.y > 0);
+		Assert.True(GameObject.Find("OneWay").collider2D.isTrigger);
+		Run("frames 32");
+		Assert.Equal(-2, Player.rigidbody2D.velocity.y);
+		Assert.False(GameObject.Find("OneWay").collider2D.isTrigger);
+	}
+
+	[Fact]
+	public void TouchButtonsWalkJumpAndDropThePlayer()
+	{
+		ToLevel(3, "Android");
+		GUITexture right = GameObject.Find("ButtonRight").guiTexture;
+		Assert.Equal(153.6f, right.pixelInset.width, 3);
+		Assert.Equal(0.18f, right.transform.position.x, 3);
+		Run("touch 1170 80 Began", "frames 1");
+		Assert.True(GameObject.Find("Plank").collider2D.isTrigger);
+		Run("touch 1170 270 Began", "frames 1");
+		Assert.Equal(1, Heard("jump"));
+		Run("touch 300 80 Began", "frames 2");
+		Assert.Equal(4, Player.rigidbody2D.velocity.x);
+		Run("touch 300 80 Ended", "frames 2");
+		Assert.Equal(0, Player.rigidbody2D.velocity.x);
+		Assert.DoesNotContain("error", Said);
+	}
+
+	[Fact]
+	public void FruitAddsItsScoreAndShowsAFloatingText()
+	{
+		ToLevel(1);
+		Run("axis Horizontal 1", "frames 20");
+		Assert.Equal(100, Score.totalScore);
+		Assert.Equal(1, Score.collectedFruits);
+		Assert.Equal("100", GameObject.Find("ScoreText(Clone)").transform.GetChild(0).GetComponent<TextMesh>().text);
+		Assert.Contains("sound: fruit", Said);
+		Run("axis Horizontal 0", "frames 45");
+		Assert.False(GameObject.Find("ScoreText(Clone)"));
+	}
+
+	[Fact]
+	public void RunesGrantTheirPowersForTheirTimeAndTheHudCentresThem()
+	{
+		ToLevel(2);
+		Runes runes = Player.GetComponent<Runes>();
+		Run("axis Horizontal -1", "frames 15", "axis Horizontal 1", "frames 125", "axis Horizontal 0", "frames 60", "axis Horizontal 1", "frames 30", "axis Horizontal 0");
+		Assert.True(runes.hasLife && runes.hasImmortal && runes.hasSpeed && runes.hasPower && runes.hasSlow && runes.hasReach && runes.hasLight);
+		Assert.Equal("ImmortalPlayer", LayerMask.layerNames[Player.layer]);
+		Assert.Equal(2, Control.maxSpeed);
+		Assert.Equal(300, Control.jumpForce);
+		Assert.Equal(0.5f, Time.timeScale);
+		Assert.Equal(0.5f, runes.runeReachValue);
+		Assert.True(Player.transform.FindChild("BonusLight").gameObject.activeSelf);
+		Run("frames 1");
+		Assert.Equal(7, Drawn("texture").Length);
+		Assert.Equal(640 - 3 * 64 - 3 * 4 - 32, GUI.drawn.Find(r => r.kind == "texture").rect.x, 3);
+		Run("frames 320");
+		Assert.False(runes.hasImmortal || runes.hasSpeed || runes.hasPower || runes.hasSlow || runes.hasReach || runes.hasLight);
+		Assert.Equal("Player", LayerMask.layerNames[Player.layer]);
+		Assert.Equal(4, Control.maxSpeed);
+		Assert.Equal(600, Control.jumpForce);
+		Assert.Equal(1, Time.timeScale);
+		Assert.Equal(1, runes.runeReachValue);
+		Assert.False(Player.transform.FindChild("BonusLight").gameObject.activeSelf);
+	}
+}
