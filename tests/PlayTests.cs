@@ -117,4 +117,97 @@ public class PlayTests : Game
 		Assert.Equal(1, runes.runeReachValue);
 		Assert.False(Player.transform.FindChild("BonusLight").gameObject.activeSelf);
 	}
+
+	[Fact]
+	public void BonusPartShowsItsNumberAndIsSavedOnVictory()
+	{
+		ToLevel(1);
+		Run("axis Horizontal 1", "frames 60");
+		Assert.Equal(1, Score.bonusPartNumber);
+		Assert.Contains(Engine.objects, o => o.GetComponent<TextMesh>() != null && o.GetComponent<TextMesh>().text == "BONUS PART 1!");
+		Assert.Equal(0, PlayerPrefs.GetInt("BonusPart_1"));
+		Run("frames 70");
+		Assert.Equal(1, PlayerPrefs.GetInt("BonusPart_1"));
+	}
+
+	[Fact]
+	public void DamageEndsTheLevelInFailureAndTheFailWindowRestartsOrOpensTheMap()
+	{
+		ToLevel(1);
+		Run("axis Horizontal 1", "frames 90", "axis Horizontal -1", "frames 150");
+		Assert.False(Constants.spawnOnCheckpoint);
+		Assert.Equal(0, Time.timeScale);
+		Assert.Equal(1, Heard("death"));
+		Assert.False(Camera.main.transform.FindChild("Music").audio.isPlaying);
+		Run("frames 110");
+		Assert.Equal(new[] { "BoxTime:00:04", "BoxScore:300" }, Drawn("box"));
+		Run("click ButtonBack", "frames 2");
+		Assert.Equal(2, Said.Split("scene: Level1").Length - 1);
+		Run("axis Horizontal -1", "frames 140", "click ButtonMap", "frames 2");
+		Assert.Equal("Map", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void CheckpointSetsTheSpawnForARestartFromPause()
+	{
+		ToLevel(1);
+		Run("axis Horizontal 1", "frames 90", "axis Horizontal 0", "frames 1");
+		Assert.True(GameObject.Find("Checkpoint").GetComponent<Animator>().GetBool("isON"));
+		Assert.True(Constants.spawnOnCheckpoint);
+		Run("button Pause", "frames 2", "click ButtonBack", "frames 3");
+		Assert.Equal(new Vector3(7, 0.6f, 0), Player.transform.position);
+	}
+
+	[Fact]
+	public void VictorySavesTheRecordAndNextOpensTheNextLevel()
+	{
+		ToLevel(1);
+		Run("axis Horizontal 1", "frames 130");
+		Assert.Equal(300, PlayerPrefs.GetInt("Level1_score"));
+		Assert.Equal(100, PlayerPrefs.GetInt("Level1_percent"));
+		Assert.Equal(Score.showTime, PlayerPrefs.GetString("Level1_time"));
+		Assert.Equal(2, PlayerPrefs.GetInt("CurrentLevel"));
+		Run("frames 105");
+		Assert.Contains("BoxFruits:0%", Drawn("box"));
+		Run("frames 60");
+		Assert.Equal(new[] { "BoxFruits:100%", "BoxTime:" + Score.showTime, "BoxScore:300" }, Drawn("box"));
+		Run("click ButtonNext", "frames 2");
+		Assert.Equal("Level2", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void TimedLevelCountsDownAndEndsAsAWin()
+	{
+		Save("isShowIntro", 1);
+		ToMenu();
+		Run("click buttonPlay", "frames 2", "mouse 640 216", "mousedown", "frames 2", "click buttonGo", "frames 4");
+		Assert.Equal("Level0", Application.loadedLevelName);
+		Assert.Contains("box:00:59", Drawn("label"));
+		Run("axis Horizontal 1", "frames 75", "axis Horizontal 0", "frames 2850");
+		Assert.Contains("box:00:01", Drawn("label"));
+		Assert.Equal(0, PlayerPrefs.GetInt("Level0_score"));
+		Run("frames 100");
+		Assert.Contains("box:00:00", Drawn("label"));
+		Assert.Equal(500, PlayerPrefs.GetInt("Level0_score"));
+		Assert.Equal("01:00", PlayerPrefs.GetString("Level0_time"));
+	}
+
+	[Fact]
+	public void PauseFreezesTheGameUntilResumedAndMapLeaves()
+	{
+		ToLevel(1);
+		Run("axis Horizontal 1", "button Pause", "frames 1");
+		float x = Player.transform.position.x;
+		Run("frames 10");
+		Assert.Equal(0, Time.timeScale);
+		Assert.True(AudioListener.pause);
+		Assert.Equal(x, Player.transform.position.x);
+		Assert.Equal(new[] { "ButtonBack:", "ButtonMap:", "ButtonNext:" }, Drawn("button"));
+		Run("click ButtonNext", "frames 10");
+		Assert.Equal(1, Time.timeScale);
+		Assert.False(AudioListener.pause);
+		Assert.True(Player.transform.position.x > x);
+		Run("button Pause", "frames 2", "click ButtonMap", "frames 2");
+		Assert.Equal("Map", Application.loadedLevelName);
+	}
 }
