@@ -31,6 +31,15 @@ public abstract class Game
 		Run("click buttonPlay", "frames 2", "click buttonGo", "frames 4");
 	}
 
+	/// <summary>Holds the Horizontal axis toward x until the player gets there, then lets go.</summary>
+	protected void WalkTo(float x)
+	{
+		int way = x > Player.transform.position.x ? 1 : -1;
+		Run("axis Horizontal " + way);
+		for (int i = 0; i < 1000 && (Player.transform.position.x - x) * way < 0; i++) Run("frames 1");
+		Run("axis Horizontal 0");
+	}
+
 	protected string Said { get { return output.ToString(); } }
 	protected int Heard(string clip) { return Said.Split('\n').Count(l => l.Trim() == "sound: " + clip); }
 	protected static GameObject Find(string name) { return Engine.objects.FirstOrDefault(o => o.name == name); }

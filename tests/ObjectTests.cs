@@ -1,0 +1,105 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 29 to 37: the level objects.</summary>
+public class ObjectTests : Game
+{
+	static int Count(string name) { return Engine.objects.Count(o => o.name == name); }
+
+	[Fact]
+	public void PatrolEnemyWalksTurnsAndFiresWhileInView()
+	{
+		ToLevel(4);
+		GameObject raptor = GameObject.Find("Raptor");
+		Run("frames 10");
+		Assert.Equal(-1, raptor.rigidbody2D.velocity.x);
+		Run("frames 45");
+		Assert.Equal(1, Heard("fire"));
+		GameObject shot = GameObject.Find("Shot(Clone)");
+		Assert.True(shot.rigidbody2D.velocity.x < 0);
+		Run("frames 40");
+		Assert.False(shot);
+		Run("frames 200");
+		Assert.True(raptor.transform.localScale.x < 0);
+		GameObject rightShot = Engine.objects.Last(o => o.name == "Shot(Clone)");
+		Assert.True(rightShot.rigidbody2D.velocity.x > 0);
+		Run("frames 101");
+		Assert.False(rightShot);
+	}
+
+	[Fact]
+	public void CannibalRunsAtThePlayerFiresInRangeAndTurnsAtLedges()
+	{
+		ToLevel(5);
+		GameObject cannibal = GameObject.Find("Cannibal");
+		Run("frames 45");
+		Assert.Equal(1, Heard("see"));
+		Assert.Equal(-3, cannibal.rigidbody2D.velocity.x);
+		Run("frames 70");
+		Assert.True(GameObject.Find("Cannibal2").transform.localScale.x < 0);
+		Assert.Equal(0, cannibal.rigidbody2D.velocity.x);
+		Assert.True(cannibal.GetComponent<Animator>().GetBool("canFire"));
+		Assert.True(GameObject.Find("Spear(Clone)"));
+		Assert.Equal(1, Heard("see"));
+		Assert.Contains("sound: spear", Said);
+	}
+
+	[Fact]
+	public void SensorStartsAnAttackOncePerDelayAndScareShowsTheChild()
+	{
+		ToLevel(5);
+		Animator troll = GameObject.Find("Troll").GetComponent<Animator>();
+		Run("axis Horizontal -1", "frames 30");
+		Assert.Equal(3f, (float)troll.parameters["AttackTime"], 1);
+		Assert.Equal(1, Heard("attack"));
+		Run("frames 15", "axis Horizontal 1", "frames 15", "axis Horizontal -1", "frames 50");
+		Assert.Equal(1, Heard("attack"));
+		GameObject child = Find("Child");
+		Assert.True(child.activeSelf);
+		Assert.True(GameObject.Find("Phantom").GetComponent<Animator>().GetBool("isShow"));
+		Run("axis Horizontal 0", "frames 55");
+		Assert.False(child.activeSelf);
+	}
+
+	[Fact]
+	public void MovingPlatformsGoOutAndBackAndCarryThePlayer()
+	{
+		ToLevel(3);
+		GameObject mover = GameObject.Find("Mover");
+		WalkTo(4.5f);
+		Run("frames 5");
+		Assert.Equal(1, mover.rigidbody2D.velocity.x);
+		Assert.Equal(1, Player.rigidbody2D.velocity.x);
+		Run("frames 80");
+		Assert.Equal(0, Player.rigidbody2D.velocity.x);
+		Run("frames 30");
+		Assert.Equal(-1, mover.rigidbody2D.velocity.x);
+		Assert.True(Heard("platform_up") > 0 && Heard("platform_down") > 0);
+		WalkTo(23.5f);
+		Transform elevator = GameObject.Find("Elevator").transform;
+		Assert.True(elevator.position.y > -1.5f);
+		Assert.Equal(3, elevator.GetComponent<MovePlatformY>().maxSpeed);
+	}
+
+	[Fact]
+	public void TouchReactivePlatformsSinkFallShowAndPush()
+	{
+		ToLevel(3);
+		GameObject sinker = GameObject.Find("Sinker"), crumble = GameObject.Find("Crumble");
+		WalkTo(7.7f);
+		Assert.Equal(-1, sinker.rigidbody2D.velocity.y);
+		Run("frames 10");
+		Assert.Equal(0, sinker.rigidbody2D.velocity.y);
+		WalkTo(11.5f);
+		Run("frames 26");
+		Assert.Equal(-4, crumble.rigidbody2D.velocity.y);
+		WalkTo(15);
+		Assert.Equal("ghost", GameObject.Find("Ghost").GetComponent<SpriteRenderer>().sprite.name);
+		WalkTo(18);
+		Run("frames 2");
+		Assert.Equal(1, Player.rigidbody2D.velocity.x);
+		Run("frames 200");
+		Assert.False(crumble);
+	}
+}
