@@ -102,4 +102,85 @@ public class ObjectTests : Game
 		Run("frames 200");
 		Assert.False(crumble);
 	}
+
+	[Fact]
+	public void TrapsReleaseTheirBricksWallsAndStones()
+	{
+		ToLevel(6);
+		WalkTo(2);
+		WalkTo(0);
+		WalkTo(2.5f);
+		Assert.Equal(1, Heard("horn"));
+		Run("frames 1");
+		Assert.False(GameObject.Find("Bridge1") || GameObject.Find("Bridge2"));
+		Run("frames 50");
+		Transform bricks = GameObject.Find("Bricks").transform;
+		int released = Enumerable.Range(0, bricks.childCount).Count(i => !bricks.GetChild(i).rigidbody2D.isKinematic);
+		Assert.InRange(released, 2, 4);
+		Assert.Contains("sound: brick", Said);
+		WalkTo(8);
+		Assert.Equal(3, Heard("snow"));
+		Assert.All(GameObject.Find("SnowBlocks").GetComponentsInChildren<Rigidbody2D>(), b => Assert.False(b.isKinematic));
+		WalkTo(12);
+		Run("frames 2");
+		GameObject wall = GameObject.Find("Wall1");
+		Assert.Equal(new Vector2(0, -1.5f), wall.rigidbody2D.velocity);
+		Assert.True(GameObject.Find("Stone(Clone)").rigidbody2D.velocity.y < 0);
+		Assert.Contains("sound: rumble", Said);
+		Run("frames 250");
+		Assert.False(wall);
+		Assert.InRange(Count("Stone(Clone)"), 1, 2);
+	}
+
+	[Fact]
+	public void CaveEntranceTakesThePlayerAndCameraToTheExit()
+	{
+		ToLevel(7);
+		WalkTo(2.6f);
+		Run("button Drop", "frames 1");
+		Assert.Equal(new Vector3(20, -10, 0), Player.transform.position);
+		Assert.Equal(20, Camera.main.transform.position.x);
+		Assert.Equal(-10, Camera.main.transform.position.y);
+		Assert.Equal(0.3f, GameObject.Find("Music").audio.volume);
+	}
+
+	[Fact]
+	public void GliderFliesThePlayerUntilTheLandingBringsAWalkerBack()
+	{
+		ToLevel(7);
+		WalkTo(-2);
+		Run("axis Horizontal -1", "frames 3", "axis Horizontal 0", "frames 2");
+		GameObject flyer = GameObject.Find("FlyingPlayer(Clone)");
+		Assert.False(Player);
+		Assert.True(flyer.GetComponent<Animator>().GetBool("isFlying"));
+		Assert.Equal(-1, flyer.rigidbody2D.velocity.x);
+		Assert.Equal(3, Camera.main.GetComponent<GameCamera>().trackSpeedY);
+		Run("button Jump", "frames 1");
+		Assert.Equal(0.2f, flyer.rigidbody2D.velocity.y, 1);
+		Assert.Equal(1, Heard("jump"));
+		Run("button Drop", "frames 1");
+		Assert.Equal(1, Heard("drop"));
+		Run("axis Horizontal -1", "frames 120");
+		Assert.False(flyer);
+		Assert.True(Player.GetComponent<PlayerControl>().controlEnabled);
+		Assert.Equal(10, Camera.main.GetComponent<GameCamera>().trackSpeedY);
+		Assert.Equal(8, GameObject.Find("LaunchedGlider(Clone)").rigidbody2D.velocity.x, 3);
+	}
+
+	[Fact]
+	public void SceneryAnimatesFlipsAndScrolls()
+	{
+		ToLevel(1);
+		Animator bird = GameObject.Find("Bird").GetComponent<Animator>();
+		int shown = 0;
+		for (int i = 0; i < 100; i++) { Run("frames 1"); if (bird.GetBool("isShow")) shown++; }
+		Assert.InRange(shown, 2, 4);
+		Transform fish = GameObject.Find("Fish").transform;
+		Assert.True(fish.localScale.y < 0 != fish.rigidbody2D.velocity.y > 0);
+		Assert.Equal(Time.time * 0.1f, GameObject.Find("Clouds").renderer.material.mainTextureOffset.x, 3);
+		WalkTo(2);
+		Run("frames 5");
+		float camX = Camera.main.transform.position.x;
+		Assert.Equal(-15 + 30 * (camX + 30 - 8.8889f) / (60 - 17.7778f), GameObject.Find("Hills").transform.position.x, 2);
+	}
 }
