@@ -50,11 +50,13 @@ public class ObjectTests : Game
 	{
 		ToLevel(5);
 		Animator troll = GameObject.Find("Troll").GetComponent<Animator>();
-		Run("axis Horizontal -1", "frames 30");
-		Assert.Equal(3f, (float)troll.parameters["AttackTime"], 1);
+		WalkTo(-2.5f);
+		Assert.InRange((float)troll.parameters["AttackTime"], 2.8f, 3);
 		Assert.Equal(1, Heard("attack"));
-		Run("frames 15", "axis Horizontal 1", "frames 15", "axis Horizontal -1", "frames 50");
+		WalkTo(-4);
+		WalkTo(-2.5f);
 		Assert.Equal(1, Heard("attack"));
+		WalkTo(-5.6f);
 		GameObject child = Find("Child");
 		Assert.True(child.activeSelf);
 		Assert.True(GameObject.Find("Phantom").GetComponent<Animator>().GetBool("isShow"));
@@ -130,6 +132,20 @@ public class ObjectTests : Game
 		Run("frames 250");
 		Assert.False(wall);
 		Assert.InRange(Count("Stone(Clone)"), 1, 2);
+	}
+
+	[Fact]
+	public void JumpPadAndNetSetTheVelocityOfWhatTouchesThem()
+	{
+		ToLevel(6);
+		Run("button Jump", "frames 15");
+		Assert.Equal(Vector2.zero, Player.rigidbody2D.velocity);
+		Assert.Equal(1, Heard("net"));
+		ToLevel(6);
+		WalkTo(-2.2f);
+		Assert.Equal(24, Player.rigidbody2D.velocity.y, 3);
+		Assert.True(GameObject.Find("Trampoline").GetComponent<Animator>().GetBool("isJump"));
+		Assert.Contains("sound: boing", Said);
 	}
 
 	[Fact]
