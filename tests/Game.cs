@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -6,11 +7,13 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>Runs the host program as a player would, each test with its own PlayerPrefs file and a fixed seed.</summary>
-public abstract class Game
+public abstract class Game : IDisposable
 {
 	protected readonly string prefs = Path.GetTempFileName();
 	protected readonly StringWriter output = new StringWriter();
 	protected Host host;
+
+	public void Dispose() { File.Delete(prefs); }
 
 	protected void Save(string key, int value) { PlayerPrefs.path = prefs; PlayerPrefs.SetInt(key, value); }
 

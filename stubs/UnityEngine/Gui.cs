@@ -108,7 +108,7 @@ namespace UnityEngine
 		public static GUILayoutOption MinWidth(float minWidth) { return new GUILayoutOption(); }
 	}
 
-	public enum EventType { MouseDown, MouseUp, Repaint, Layout }
+	public enum EventType { Repaint, Layout }
 
 	public class Event
 	{
