@@ -128,13 +128,15 @@ namespace UnityEngine
 				body.transform.position += (Vector3)(body.velocity * Engine.step);
 
 			List<Collider2D> all = Colliders();
+			Bounds[] box = all.Select(c => c.bounds).ToArray();
+			bool[] moving = all.Select(c => c.body != null).ToArray();
 			var now = new List<Contact>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider2D a = all[i], b = all[j];
-					if ((a.body == null && b.body == null) || ignored[a.gameObject.layer, b.gameObject.layer]) continue;
-					if (Overlap(a.bounds, b.bounds)) now.Add(new Contact { a = a, b = b, trigger = a.isTrigger || b.isTrigger });
+					if ((!moving[i] && !moving[j]) || ignored[a.gameObject.layer, b.gameObject.layer]) continue;
+					if (Overlap(box[i], box[j])) now.Add(new Contact { a = a, b = b, trigger = a.isTrigger || b.isTrigger });
 				}
 
 			foreach (Contact old in contacts)
