@@ -67,7 +67,7 @@ public class Host
 			case "gui":
 				foreach (string shown in GUI.drawn.Select(r => r.ToString()).Distinct()) output.WriteLine(shown);
 				break;
-			case "look": Look(w[1]); break;
+			case "look": Look(string.Join(" ", w.Skip(1))); break;
 			default: output.WriteLine("error: unknown command " + w[0]); break;
 		}
 	}
@@ -86,6 +86,11 @@ public class Host
 		if (anim != null && anim.parameters.Count > 0)
 			output.WriteLine("  Animator: " + string.Join(", ", anim.parameters.Select(p => p.Key + " " + p.Value)));
 		if (g.audio != null) output.WriteLine("  AudioSource: volume " + g.audio.volume + ", playing " + g.audio.isPlaying);
+		TextMesh text = g.GetComponent<TextMesh>();
+		if (text != null) output.WriteLine("  TextMesh: text " + text.text);
+		SpriteRenderer sprite = g.GetComponent<SpriteRenderer>();
+		if (sprite != null) output.WriteLine("  SpriteRenderer: sprite " + Show(sprite.sprite));
+		else if (g.renderer != null) output.WriteLine("  Renderer: mainTextureOffset " + g.renderer.material.mainTextureOffset);
 		foreach (MonoBehaviour script in g.GetComponents<MonoBehaviour>())
 			output.WriteLine("  " + script.GetType().Name + ": " + string.Join(", ", script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)
 				.Select(f => f.Name + " " + Show(f.GetValue(script)))));

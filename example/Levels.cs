@@ -66,7 +66,9 @@ public static class Levels
 		manager.spawn = spawn.transform;
 		manager.checkpoint = checkpoint.transform;
 		manager.startText = startText.GetComponent<GUIText>();
-		cam.AddComponent<GameCamera>().borders = borders.transform;
+		var follow = cam.AddComponent<GameCamera>();
+		follow.borders = borders.transform;
+		follow.isFixedY = layout != 7; // the glider's layout follows the flyer's height
 		var score = cam.AddComponent<ScoreAndControls>();
 		score.fruitsLayer = kit.fruits;
 		score.timerSecs = n == 0 ? 60 : 0;

@@ -118,27 +118,29 @@ public static class Scenes
 		story.loadIntro = intro;
 	}
 
-	/// <summary>Level buttons stand 2 units apart from x -8 at y 1 (level n at screen x 64 + 144 (n - 1),
-	/// y 432 before the map slides); the bonus level's button is at x 0, y -2 (screen 640, 216).</summary>
+	/// <summary>The map stands at x 11, so that SlideMap's 22-unit travel (1.1 units a level) shows
+	/// each end; its level buttons stand 1.1 units apart from x -11 at y 1, the bonus level's button
+	/// under level 1 at y -2. Opened with level c selected, level n is at screen x 640 + 79.2 (n - c),
+	/// y 432, and the bonus level's at x 640 - 79.2 (c - 1), y 216.</summary>
 	static void Map(Assets a)
 	{
 		Build.Camera(0, 0);
-		GameObject map = Build.Obj("Map", 0, 0);
+		GameObject map = Build.Obj("Map", 11, 0);
 		for (int i = 1; i <= Constants.totalLevels; i++)
 		{
-			GameObject level = Build.Obj("Level" + i, -8 + (i - 1) * 2, 1, map.transform);
+			GameObject level = Build.Obj("Level" + i, -11 + (i - 1) * 1.1f, 1, map.transform);
 			Build.Obj("level", 0, 0, level.transform).AddComponent<Animator>();
 			GameObject button = Build.Obj("button", 0, 0, level.transform);
 			button.AddComponent<Animator>();
 			Build.Box(button, 1, 1);
 			button.AddComponent<LevelNumber>().level = i;
 		}
-		GameObject bonus = Build.Obj("BonusLevel", 0, -2, map.transform);
+		GameObject bonus = Build.Obj("BonusLevel", -11, -2, map.transform);
 		bonus.AddComponent<Animator>();
 		Build.Box(bonus, 1, 1);
 		bonus.AddComponent<LevelNumber>().level = 0;
 
-		GameObject parts = Build.Obj("BonusParts", 6, -3, map.transform);
+		GameObject parts = Build.Obj("BonusParts", -5, -3, map.transform);
 		for (int i = 1; i <= 7; i++) Build.Obj("Part" + i, i * 0.5f, 0, parts.transform).SetActive(false);
 		Build.Obj("BG", 0, 0, parts.transform);
 		Build.Obj("LevelBonus", 0, 0, parts.transform).SetActive(false);

@@ -69,6 +69,7 @@ public class EndGame : MonoBehaviour
         // Сохранение данных при победе -------
         if (isVictory)
         {
+            Constants.spawnOnCheckpoint = false;
             // The fruit percentage uses integer division, so it truncates before rounding. For
             // example, 7 of 9 fruits gives 700 / 9 = 77.
             Constants.SaveLevelData(showTime, totalScore, Mathf.RoundToInt(100 * collectedFruits / totalFruits));

@@ -25,7 +25,7 @@ public class GameManager : MonoBehaviour
     void Update()
     {
         Object.Destroy(startText);
-        newPlayer.GetComponent<PlayerControl>().controlEnabled = true;
+        if (newPlayer) newPlayer.GetComponent<PlayerControl>().controlEnabled = true;
         GetComponent<ScoreAndControls>().gameStarted = true;
     }
 

@@ -16,6 +16,7 @@ public class GoNext : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		AudioListener.pause = !Constants.soundOn;
+		Time.timeScale = 1;
 
 		tm = showTime;
 	}

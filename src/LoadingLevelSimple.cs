@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Unmutes audio and loads the scene named in Constants.loadLevelName at once.
+/// Unmutes audio, clears the checkpoint spawn and loads the scene named in Constants.loadLevelName
+/// at once.
 /// </summary>
 public class LoadingLevelSimple : MonoBehaviour {
 
@@ -10,6 +11,7 @@ public class LoadingLevelSimple : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		AudioListener.pause = false;
+		Constants.spawnOnCheckpoint = false;
 
 		Application.LoadLevel(Constants.loadLevelName);
 	}

@@ -31,10 +31,10 @@ public class MapTests : Game
 		Save("Level2_percent", 80);
 		PlayerPrefs.SetString("Level2_time", "01:02");
 		ToMap();
-		Run("mouse 50 432", "mousedown", "frames 2");
+		Run("mouse 561 432", "mousedown", "frames 2");
 		Assert.Equal(2, GameObject.Find("Map").GetComponent<MapButtons>().selectedLevel);
 		Assert.Equal(new[] { "BoxLevel:LEVEL 1-2", "BoxPercent:80%", "BoxTimeScore:01:02", "BoxTimeScore:1234" }, Drawn("box"));
-		Run("mouse 482 432", "mousedown", "frames 2");
+		Run("mouse 798 432", "mousedown", "frames 2");
 		Assert.Equal(2, GameObject.Find("Map").GetComponent<MapButtons>().selectedLevel);
 		Run("mouse 482 216", "mousedown", "frames 2");
 		Assert.Equal(new[] { "BoxLevel:BONUS LEVEL", "BoxPercent:", "BoxTimeScore:", "BoxTimeScore:" }, Drawn("box"));
@@ -72,13 +72,26 @@ public class MapTests : Game
 		Save("CurrentLevel", 5);
 		ToMap();
 		Transform map = GameObject.Find("Map").transform;
-		Assert.Equal(-4.4f, map.position.x, 3);
+		Assert.Equal(6.6f, map.position.x, 3);
 		Run("mouse 640 600", "mousedown", "frames 1", "mouse 740 600", "frames 10");
-		Assert.Equal(-3.4f, map.position.x, 3);
+		Assert.Equal(7.6f, map.position.x, 3);
 		Run("frames 200");
 		Assert.Equal(11f, map.position.x, 3);
 		Run("mouse 300 600", "mouseup", "frames 10");
 		Assert.Equal(11f, map.position.x, 3);
+	}
+
+	[Fact]
+	public void MapShowsTheLastLevelsWithinItsLimits()
+	{
+		Save("CurrentLevel", 21);
+		ToMap();
+		Assert.Equal(-11f, GameObject.Find("Map").transform.position.x, 3);
+		Assert.Equal(21, GameObject.Find("Map").GetComponent<MapButtons>().selectedLevel);
+		Assert.Equal(0, GameObject.Find("Level21").transform.position.x, 3);
+		Run("mouse 640 600", "mousedown", "frames 1", "mouse 740 600", "frames 10", "mouseup", "frames 1");
+		Run("mouse 316 432", "mousedown", "frames 2");
+		Assert.Equal(16, GameObject.Find("Map").GetComponent<MapButtons>().selectedLevel);
 	}
 
 	[Fact]

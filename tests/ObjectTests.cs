@@ -99,8 +99,9 @@ public class ObjectTests : Game
 		WalkTo(15);
 		Assert.Equal("ghost", GameObject.Find("Ghost").GetComponent<SpriteRenderer>().sprite.name);
 		WalkTo(18);
-		Run("frames 2");
-		Assert.Equal(1, Player.rigidbody2D.velocity.x);
+		float x = Player.transform.position.x;
+		Run("frames 50");
+		Assert.Equal(x + 1, Player.transform.position.x, 3);
 		Run("frames 200");
 		Assert.False(crumble);
 	}
@@ -171,13 +172,17 @@ public class ObjectTests : Game
 		Assert.True(flyer.GetComponent<Animator>().GetBool("isFlying"));
 		Assert.Equal(-1, flyer.rigidbody2D.velocity.x);
 		Assert.Equal(3, Camera.main.GetComponent<GameCamera>().trackSpeedY);
-		Run("button Jump", "frames 1");
+		Run("button Jump", "frames 2");
 		Assert.Equal(0.2f, flyer.rigidbody2D.velocity.y, 1);
 		Assert.Equal(1, Heard("jump"));
 		Run("button Drop", "frames 1");
 		Assert.Equal(1, Heard("drop"));
-		Run("axis Horizontal -1", "frames 120");
+		Run("axis Horizontal -1", "frames 60");
+		Assert.Equal(flyer.transform.position.y, Camera.main.transform.position.y, 3);
+		Assert.NotEqual(2, Camera.main.transform.position.y, 1);
+		Run("frames 60");
 		Assert.False(flyer);
+		Assert.DoesNotContain("error:", Said);
 		Assert.True(Player.GetComponent<PlayerControl>().controlEnabled);
 		Assert.Equal(10, Camera.main.GetComponent<GameCamera>().trackSpeedY);
 		Assert.Equal(8, GameObject.Find("LaunchedGlider(Clone)").rigidbody2D.velocity.x, 3);

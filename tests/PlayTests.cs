@@ -39,7 +39,7 @@ public class PlayTests : Game
 	public void JumpWorksOnlyOnTheGround()
 	{
 		ToLevel(1);
-		Run("button Jump", "frames 1");
+		Run("button Jump", "frames 2");
 		Assert.Equal(12, Player.rigidbody2D.velocity.y, 3);
 		Assert.Equal(1, Heard("jump"));
 		Run("frames 10", "button Jump", "frames 1");
@@ -148,7 +148,7 @@ public class PlayTests : Game
 	}
 
 	[Fact]
-	public void CheckpointSetsTheSpawnForARestartFromPause()
+	public void CheckpointSetsTheSpawnForARestartFromPauseButNotForAnEntryFromTheMap()
 	{
 		ToLevel(1);
 		Run("axis Horizontal 1", "frames 90", "axis Horizontal 0", "frames 1");
@@ -156,6 +156,8 @@ public class PlayTests : Game
 		Assert.True(Constants.spawnOnCheckpoint);
 		Run("button Pause", "frames 2", "click ButtonBack", "frames 3");
 		Assert.Equal(new Vector3(7, 0.6f, 0), Player.transform.position);
+		Run("button Pause", "frames 2", "click ButtonMap", "frames 2", "click buttonGo", "frames 4");
+		Assert.Equal(new Vector3(0, 0.6f, 0), Player.transform.position);
 	}
 
 	[Fact]
@@ -171,8 +173,9 @@ public class PlayTests : Game
 		Assert.Contains("BoxFruits:0%", Drawn("box"));
 		Run("frames 60");
 		Assert.Equal(new[] { "BoxFruits:100%", "BoxTime:" + Score.showTime, "BoxScore:300" }, Drawn("box"));
-		Run("click ButtonNext", "frames 2");
+		Run("click ButtonNext", "frames 3");
 		Assert.Equal("Level2", Application.loadedLevelName);
+		Assert.Equal(new Vector3(0, 0.6f, 0), Player.transform.position);
 	}
 
 	[Fact]

@@ -99,29 +99,30 @@ public class RuleTests : Game
 	}
 
 	[Fact]
-	public void VictoryWindowReplaysOpensTheMapAndTheLastLevelLeadsToTheOutro()
+	public void VictoryWindowReplaysFromSpawnOpensTheMapAndTheLastLevelLeadsToTheOutro()
 	{
 		ToLevel(1);
+		Run("axis Horizontal 1", "frames 130", "axis Horizontal 0", "frames 110", "click ButtonBack", "frames 3");
+		Assert.Equal(2, Said.Split("scene: Level1").Length - 1);
+		Assert.Equal(new Vector3(0, 0.6f, 0), GameObject.Find("Player(Clone)").transform.position);
 		Run("axis Horizontal 1", "frames 130", "frames 110", "click ButtonMap", "frames 2");
 		Assert.Equal("Map", Application.loadedLevelName);
 		ToLevel(21);
-		Run("axis Horizontal 1", "frames 80", "frames 110", "click ButtonBack", "frames 2");
-		Assert.Equal(2, Said.Split("scene: Level21").Length - 1);
-		Run("frames 80", "frames 110", "click ButtonNext", "frames 2");
+		Run("axis Horizontal 1", "frames 80", "frames 110", "click ButtonNext", "frames 2");
 		Assert.Equal("Outro", Application.loadedLevelName);
 		Assert.Equal(22, PlayerPrefs.GetInt("CurrentLevel"));
-		Run("key Escape", "frames 1");
+		Run("frames 1990");
+		Assert.Equal("Outro", Application.loadedLevelName);
+		Run("frames 20");
 		Assert.Equal("Map", Application.loadedLevelName);
 		Assert.Equal(1, PlayerPrefs.GetInt("isShowOutro"));
 	}
 
 	[Fact]
-	public void IntroEndsWhenItsTimeRunsOut()
+	public void IntroEndsOnEscape()
 	{
 		ToMenu();
-		Run("click buttonPlay", "frames 1990");
-		Assert.Equal("Intro", Application.loadedLevelName);
-		Run("frames 20");
+		Run("click buttonPlay", "frames 1", "key Escape", "frames 1");
 		Assert.Equal("Map", Application.loadedLevelName);
 		Assert.Equal(1, PlayerPrefs.GetInt("isShowIntro"));
 	}

@@ -12,7 +12,10 @@ namespace UnityEngine
 		public bool isKinematic;
 		public float mass = 1f;
 
-		public void AddForce(Vector2 force) { velocity += force * (Engine.step / mass); }
+		/// <summary>The forces gathered since the last step, which turns them into velocity.</summary>
+		internal Vector2 force;
+
+		public void AddForce(Vector2 force) { this.force += force; }
 	}
 
 	public class Collider2D : Behaviour
@@ -120,12 +123,17 @@ namespace UnityEngine
 			return a.min.x < b.max.x && b.min.x < a.max.x && a.min.y < b.max.y && b.min.y < a.max.y;
 		}
 
-		/// <summary>One step: every body moves by its velocity, then each pair of overlapping
-		/// colliders with a body between them gets its enter, stay and exit callbacks.</summary>
+		/// <summary>One step: every body takes the forces gathered on it into its velocity and moves by
+		/// it, then each pair of overlapping colliders with a body between them gets its enter, stay
+		/// and exit callbacks.</summary>
 		internal static void Step()
 		{
 			foreach (Rigidbody2D body in Engine.objects.Where(g => g.activeInHierarchy).Select(g => g.rigidbody2D).Where(r => r != null).ToList())
+			{
+				body.velocity += body.force * (Engine.step / body.mass);
+				body.force = Vector2.zero;
 				body.transform.position += (Vector3)(body.velocity * Engine.step);
+			}
 
 			List<Collider2D> all = Colliders();
 			Bounds[] box = all.Select(c => c.bounds).ToArray();
