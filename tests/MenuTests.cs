@@ -49,12 +49,16 @@ public class MenuTests : Game
 	}
 
 	[Fact]
-	public void IntroNextOpensTheMapAndSavesThatItWasSeen()
+	public void IntroNextOrEscapeOpensTheMapAndSavesThatItWasSeen()
 	{
-		ToMenu();
-		Run("click buttonPlay", "frames 1", "click buttonNext", "frames 1");
-		Assert.Equal("Map", Application.loadedLevelName);
-		Assert.Equal(1, PlayerPrefs.GetInt("isShowIntro"));
+		foreach (string leave in new[] { "click buttonNext", "key Escape" })
+		{
+			Save("isShowIntro", 0);
+			ToMenu();
+			Run("click buttonPlay", "frames 1", leave, "frames 1");
+			Assert.Equal("Map", Application.loadedLevelName);
+			Assert.Equal(1, PlayerPrefs.GetInt("isShowIntro"));
+		}
 	}
 
 	[Fact]

@@ -119,15 +119,6 @@ public class RuleTests : Game
 	}
 
 	[Fact]
-	public void IntroEndsOnEscape()
-	{
-		ToMenu();
-		Run("click buttonPlay", "frames 1", "key Escape", "frames 1");
-		Assert.Equal("Map", Application.loadedLevelName);
-		Assert.Equal(1, PlayerPrefs.GetInt("isShowIntro"));
-	}
-
-	[Fact]
 	public void EscapePausesOnPhones()
 	{
 		ToLevel(1, "Android");
