@@ -300,9 +300,9 @@ public static class Levels
 		var spearShot = spear.AddComponent<DestroyShot>();
 		spearShot.delayTime = 3;
 		spearShot.destroyOnCollision = true;
-		k.Thing("CannibalGround", 10, -0.5f, 12, 1, "Ground");
+		k.Thing("CannibalGround", 11, -0.5f, 14, 1, "Ground");
 		k.Thing("Ledge", 31, 19, 4, 1, "Ground");
-		foreach (GameObject cannibal in new[] { Enemy(k, "Cannibal", 12, 0.6f), Enemy(k, "Cannibal2", 31, 20.1f) })
+		foreach (GameObject cannibal in new[] { Enemy(k, "Cannibal", 16, 0.6f), Enemy(k, "Cannibal2", 31, 20.1f) })
 		{
 			Obj("Eye", -0.5f, 0, cannibal.transform);
 			var control = cannibal.AddComponent<CannibalControl>();

@@ -71,8 +71,8 @@ public class EndGame : MonoBehaviour
         {
             Constants.spawnOnCheckpoint = false;
             // The fruit percentage uses integer division, so it truncates before rounding. For
-            // example, 7 of 9 fruits gives 700 / 9 = 77.
-            Constants.SaveLevelData(showTime, totalScore, Mathf.RoundToInt(100 * collectedFruits / totalFruits));
+            // example, 7 of 9 fruits gives 700 / 9 = 77, and a level without fruits gives 0.
+            Constants.SaveLevelData(showTime, totalScore, Mathf.RoundToInt(100 * collectedFruits / Mathf.Max(totalFruits, 1)));
 
             if (bonusPartNumber != 0)
             {
@@ -89,11 +89,6 @@ public class EndGame : MonoBehaviour
         if (isEnded && curEndDelay >= 0)
         {
             curEndDelay -= 0.02f;
-            return;
-        }
-
-        if (Event.current.type == EventType.Repaint)
-        {
             return;
         }
 
@@ -180,7 +175,7 @@ public class EndGame : MonoBehaviour
             curDelay -= 0.02f;
         }
         // This uses float division before flooring. For example, 2 of 3 fruits shows "66%".
-        GUILayout.Box(Mathf.Floor(100f * curFruit / totalFruits) + "%", skinVictory.GetStyle("BoxFruits"));
+        GUILayout.Box(Mathf.Floor(100f * curFruit / Mathf.Max(totalFruits, 1)) + "%", skinVictory.GetStyle("BoxFruits"));
 
         GUILayout.Space(0.07f * height);
         GUILayout.BeginHorizontal();

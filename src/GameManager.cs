@@ -24,6 +24,9 @@ public class GameManager : MonoBehaviour
 
     void Update()
     {
+        // The start text stays and control waits until startTime has run out.
+        startTime -= Time.deltaTime;
+        if (startTime > 0) return;
         Object.Destroy(startText);
         if (newPlayer) newPlayer.GetComponent<PlayerControl>().controlEnabled = true;
         GetComponent<ScoreAndControls>().gameStarted = true;

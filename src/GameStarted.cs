@@ -531,12 +531,12 @@ public class GameStarted : MonoBehaviour {
 		GUI.Label(position, text, style);
 		position.x += width;
 		GUI.Label(position, text, style);
-		position.x -= 1;
+		position.x -= width - 1;
 		position.y -= 1;
 		GUI.Label(position, text, style);
 		position.y += width;
 		GUI.Label(position, text, style);
-		position.y -= 1;
+		position.y -= width - 1;
 		style.normal.textColor = textColor;
 		GUI.Label(position, text, style);
 		style = backup;

@@ -28,6 +28,7 @@ public class MovePlatformX : MonoBehaviour
     void OnCollisionStay2D(Collision2D collision)
     {
         GameObject player = collision.gameObject;
+        if (!player.GetComponent<PlayerControl>()) return;
 
         if (curDelay > 0.0f)
         {
@@ -48,11 +49,13 @@ public class MovePlatformX : MonoBehaviour
     void OnCollisionExit2D(Collision2D collision)
     {
         GameObject player = collision.gameObject;
+        if (!player.GetComponent<PlayerControl>()) return;
         player.GetComponent<PlayerControl>().SetPlatformSpeed(0.0f);
     }
 	void OnTriggerExit2D (Collider2D	collider)
 	{
         GameObject player = collider.gameObject;
+        if (!player.GetComponent<PlayerControl>()) return;
         player.GetComponent<PlayerControl>().SetPlatformSpeed(0.0f);
 	}
     void Update()

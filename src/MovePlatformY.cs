@@ -41,17 +41,17 @@ public class MovePlatformY : MonoBehaviour
                 {
                     curDelay = delayTime;
                     isFacingTop = !isFacingTop;
-                    // Sounds play only at a turn: soundUp when isFacingTop becomes true, soundDown
-                    // when false. Both are skipped unless soundUp and an AudioSource exist.
+                    // Sounds play only at a turn: soundUp before a leg up, soundDown before a leg
+                    // down. Both are skipped unless soundUp and an AudioSource exist.
                     if (soundUp != null && aud != null)
                     {
                         if (isFacingTop)
                         {
-                            aud.PlayOneShot(soundUp);
+                            aud.PlayOneShot(soundDown);
                         }
                         else
                         {
-                            aud.PlayOneShot(soundDown);
+                            aud.PlayOneShot(soundUp);
                         }
                     }
                 }

@@ -110,11 +110,11 @@ public class PlayerControl : MonoBehaviour
     /// <summary>
     /// Touch buttons act as latches: Began sets a flag and clears its opposite (left/right,
     /// jump/down), and Ended or Canceled on the same button clears it. Button transforms are only
-    /// assigned in Start when isPlatformGame is true.
+    /// assigned in Start when isPlatformGame is true, so touches are read only then.
     /// </summary>
     void CalcTouchLogic()
     {
-        if (Input.touches.Length > 0)
+        if (isPlatformGame && Input.touches.Length > 0)
         {
             for (int i = 0; i < Input.touchCount; i++)
             {

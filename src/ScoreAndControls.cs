@@ -115,12 +115,12 @@ public class ScoreAndControls : MonoBehaviour
 		GUI.Label(position, text, style);
 		position.x += width;
 		GUI.Label(position, text, style);
-		position.x -= 1;
+		position.x -= width - 1;
 		position.y -= 1;
 		GUI.Label(position, text, style);
 		position.y += width;
 		GUI.Label(position, text, style);
-		position.y -= 1;
+		position.y -= width - 1;
 		style.normal.textColor = tmp;
 		GUI.Label(position, text, style);
 		style = orignalGUIStyle;

@@ -25,13 +25,15 @@ public abstract class Game : IDisposable
 	/// <summary>The start-up screen, then the menu.</summary>
 	protected void ToMenu(string platform = "WindowsPlayer") { Start(platform); Run("frames 212", "touch 0 0 Began", "frames 2"); }
 
-	/// <summary>From the menu through the map into a level, the saved current level set to it.</summary>
-	protected void ToLevel(int level, string platform = "WindowsPlayer")
+	/// <summary>From the menu through the map into a level, the saved current level set to it, and
+	/// past the level's start delay unless told otherwise.</summary>
+	protected void ToLevel(int level, string platform = "WindowsPlayer", bool started = true)
 	{
 		Save("isShowIntro", 1);
 		Save("CurrentLevel", level);
 		ToMenu(platform);
 		Run("click buttonPlay", "frames 2", "click buttonGo", "frames 4");
+		if (started) Run("frames 200");
 	}
 
 	/// <summary>Holds the Horizontal axis toward x until the player gets there, then lets go.</summary>

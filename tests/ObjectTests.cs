@@ -10,7 +10,7 @@ public class ObjectTests : Game
 	[Fact]
 	public void PatrolEnemyWalksTurnsAndFiresWhileInView()
 	{
-		ToLevel(4);
+		ToLevel(4, started: false);
 		GameObject raptor = GameObject.Find("Raptor");
 		Run("frames 10");
 		Assert.Equal(-1, raptor.rigidbody2D.velocity.x);
@@ -33,7 +33,7 @@ public class ObjectTests : Game
 	{
 		ToLevel(5);
 		GameObject cannibal = GameObject.Find("Cannibal");
-		Run("frames 45");
+		Run("frames 10");
 		Assert.Equal(1, Heard("see"));
 		Assert.Equal(-3, cannibal.rigidbody2D.velocity.x);
 		Run("frames 70");
@@ -69,6 +69,7 @@ public class ObjectTests : Game
 	{
 		ToLevel(3);
 		GameObject mover = GameObject.Find("Mover");
+		Run("frames 50");
 		WalkTo(4.5f);
 		Run("frames 5");
 		Assert.Equal(1, mover.rigidbody2D.velocity.x);

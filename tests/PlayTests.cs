@@ -10,9 +10,13 @@ public class PlayTests : Game
 	[Fact]
 	public void LevelStartSpawnsThePlayerAndTheCameraFollowsIt()
 	{
-		ToLevel(1);
+		ToLevel(1, started: false);
 		Assert.Equal(new Vector3(0, 0.6f, 0), Player.transform.position);
 		Assert.True(Constants.player == Player);
+		Run("frames 195");
+		Assert.True(Find("StartText").GetComponent<GUIText>() && !Control.controlEnabled);
+		Run("frames 5");
+		Assert.False(Find("StartText").GetComponent<GUIText>());
 		Assert.True(Control.controlEnabled);
 		Assert.Equal(new[] { "box:00000000", "box:00:00" }, new[] { Drawn("label")[0], Drawn("label")[5] });
 		Run("axis Horizontal 1", "frames 40", "axis Horizontal 0", "frames 20");
@@ -119,15 +123,20 @@ public class PlayTests : Game
 	}
 
 	[Fact]
-	public void BonusPartShowsItsNumberAndIsSavedOnVictory()
+	public void BonusPartShowsItsNumberAndIsSavedOnVictoryAlsoInALevelWithoutFruits()
 	{
 		ToLevel(1);
+		Find("Fruits").SetActive(false);
+		Score.totalFruits = 0;
 		Run("axis Horizontal 1", "frames 60");
 		Assert.Equal(1, Score.bonusPartNumber);
 		Assert.Contains(Engine.objects, o => o.GetComponent<TextMesh>() != null && o.GetComponent<TextMesh>().text == "BONUS PART 1!");
 		Assert.Equal(0, PlayerPrefs.GetInt("BonusPart_1"));
 		Run("frames 70");
 		Assert.Equal(1, PlayerPrefs.GetInt("BonusPart_1"));
+		Assert.Equal(2, PlayerPrefs.GetInt("CurrentLevel"));
+		Run("frames 110");
+		Assert.Contains("BoxFruits:0%", Drawn("box"));
 	}
 
 	[Fact]
@@ -143,7 +152,7 @@ public class PlayTests : Game
 		Assert.Equal(new[] { "BoxTime:00:04", "BoxScore:300" }, Drawn("box"));
 		Run("click ButtonBack", "frames 2");
 		Assert.Equal(2, Said.Split("scene: Level1").Length - 1);
-		Run("axis Horizontal -1", "frames 140", "click ButtonMap", "frames 2");
+		Run("axis Horizontal -1", "frames 340", "click ButtonMap", "frames 2");
 		Assert.Equal("Map", Application.loadedLevelName);
 	}
 
@@ -183,7 +192,7 @@ public class PlayTests : Game
 	{
 		Save("isShowIntro", 1);
 		ToMenu();
-		Run("click buttonPlay", "frames 2", "mouse 640 216", "mousedown", "frames 2", "click buttonGo", "frames 4");
+		Run("click buttonPlay", "frames 2", "mouse 640 216", "mousedown", "frames 2", "click buttonGo", "frames 204");
 		Assert.Equal("Level0", Application.loadedLevelName);
 		Assert.Contains("box:00:59", Drawn("label"));
 		Run("axis Horizontal 1", "frames 75", "axis Horizontal 0", "frames 2850");

@@ -105,7 +105,7 @@ public class RuleTests : Game
 		Run("axis Horizontal 1", "frames 130", "axis Horizontal 0", "frames 110", "click ButtonBack", "frames 3");
 		Assert.Equal(2, Said.Split("scene: Level1").Length - 1);
 		Assert.Equal(new Vector3(0, 0.6f, 0), GameObject.Find("Player(Clone)").transform.position);
-		Run("axis Horizontal 1", "frames 130", "frames 110", "click ButtonMap", "frames 2");
+		Run("frames 200", "axis Horizontal 1", "frames 130", "frames 110", "click ButtonMap", "frames 2");
 		Assert.Equal("Map", Application.loadedLevelName);
 		ToLevel(21);
 		Run("axis Horizontal 1", "frames 80", "frames 110", "click ButtonNext", "frames 2");
