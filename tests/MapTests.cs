@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 10 to 15: the level map.</summary>
+/// <summary>The level map.</summary>
 public class MapTests : Game
 {
 	void ToMap() { Save("isShowIntro", 1); ToMenu(); Run("click buttonPlay", "frames 2"); }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 to 9: the start-up screen and the menu.</summary>
+/// <summary>The start-up screen and the menu.</summary>
 public class MenuTests : Game
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 29 to 37: the level objects.</summary>
+/// <summary>The level objects.</summary>
 public class ObjectTests : Game
 {
 	static int Count(string name) { return Engine.objects.Count(o => o.name == name); }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 16 to 28: playing a level.</summary>
+/// <summary>Playing a level.</summary>
 public class PlayTests : Game
 {
 	static PlayerControl Control { get { return Player.GetComponent<PlayerControl>(); } }
