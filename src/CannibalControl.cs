@@ -92,7 +92,7 @@ public class CannibalControl : MonoBehaviour {
 	}
 
 	void CreateFireShot() {
-		GameObject shotInstance = Instantiate(shot, transform.FindChild("Eye").transform.position, Quaternion.identity) as GameObject;
+		GameObject shotInstance = Instantiate(shot, transform.FindChild("Eye").position, Quaternion.identity) as GameObject;
 		// The shot sprite points left by default, so it is mirrored when the enemy faces right.
 		shotInstance.transform.localScale = new Vector3((isFacingRight ? -1 : 1) * shotInstance.transform.localScale.x, shotInstance.transform.localScale.y, shotInstance.transform.localScale.z);
 		shotInstance.rigidbody2D.AddForce (new Vector2((isFacingRight ? 1 : -1) * shotForce, 0));

@@ -72,7 +72,7 @@ public class EnemyControl : MonoBehaviour {
 	}
 
 	void CreateFireShot() {
-		GameObject shotInstance = Instantiate(Shot, transform.FindChild("Shot").transform.position, Quaternion.identity) as GameObject;
+		GameObject shotInstance = Instantiate(Shot, transform.FindChild("Shot").position, Quaternion.identity) as GameObject;
 		shotInstance.transform.localScale = new Vector3((isFacingRight ? -1 : 1) * shotInstance.transform.localScale.x, shotInstance.transform.localScale.y, shotInstance.transform.localScale.z);
 		shotInstance.rigidbody2D.AddForce (new Vector2((isFacingRight ? 1 : -1) * shotForce, 0));
 

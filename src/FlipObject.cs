@@ -10,7 +10,7 @@ public class FlipObject : MonoBehaviour {
 
 	void Update () {
 		Vector2 velocity = rigidbody2D.velocity;
-		if ((velocity.y < 0 && isFacingUp) || (rigidbody2D.velocity.y > 0 && !isFacingUp)) {
+		if ((velocity.y < 0 && isFacingUp) || (velocity.y > 0 && !isFacingUp)) {
 			Flip();
 		}
 	}

@@ -362,7 +362,7 @@ public class GameStarted : MonoBehaviour {
 		// The right arrow stops at the last page, (monsterCount - 1) * camStep, e.g. 80 for five
 		// monsters.
 		if (
-			(cam.transform.position.x < (float) ((monsterCount - 1) * camStep)) &&
+			(cam.transform.position.x < (monsterCount - 1) * camStep) &&
 			GUILayout.Button(
 				"",
 				MainMenuSkin.GetStyle("ButtonRight"),
@@ -520,9 +520,6 @@ public class GameStarted : MonoBehaviour {
 	/// <param name="width"> Thickness of the outline</param>
 	public static void DrawOutline(Rect position, string text, GUIStyle style, Color outColor, int width)
 	{
-		// GUIStyle is a class, so this is the same object; the outline is undone by restoring
-		// textColor below.
-		var backup = style;
 		Color textColor = style.normal.textColor;
 		style.normal.textColor = outColor;
 		// Draws the outline colour offset one pixel left and width-1 right, then up and down,
@@ -539,7 +536,6 @@ public class GameStarted : MonoBehaviour {
 		position.y -= width - 1;
 		style.normal.textColor = textColor;
 		GUI.Label(position, text, style);
-		style = backup;
 	}
 	
 }

@@ -5,8 +5,7 @@ public class IcePhysics : MonoBehaviour
     public float force = 50.0f;
     void OnCollisionStay2D(Collision2D collision)
     {
-        GameObject pl = collision.gameObject;
         // Pushes each touching body sideways every physics step; negative force pushes left.
-        pl.rigidbody2D.AddForce(new Vector2(force, 0.0f));
+        collision.gameObject.rigidbody2D.AddForce(new Vector2(force, 0.0f));
     }
 }

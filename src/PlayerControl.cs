@@ -75,10 +75,10 @@ public class PlayerControl : MonoBehaviour
            
                 GameObject temp = Instantiate(controls, new Vector3(0, 0, 10), Quaternion.identity) as GameObject;
 
-                buttonLeft = temp.transform.FindChild("ButtonLeft").transform;
-                buttonRight = temp.transform.FindChild("ButtonRight").transform;
-                buttonJump = temp.transform.FindChild("ButtonJump").transform;
-                buttonDown = temp.transform.FindChild("ButtonDown").transform;
+                buttonLeft = temp.transform.FindChild("ButtonLeft");
+                buttonRight = temp.transform.FindChild("ButtonRight");
+                buttonJump = temp.transform.FindChild("ButtonJump");
+                buttonDown = temp.transform.FindChild("ButtonDown");
                 foreach (TouchLogic button in temp.GetComponentsInChildren<TouchLogic>()) button.player = transform;
            
         }
@@ -507,7 +507,7 @@ public class PlayerControl : MonoBehaviour
             
                 if (musicObj != null)
                 {
-                    musicObj.GetComponent<AudioSource>().audio.Stop();
+                    musicObj.GetComponent<AudioSource>().Stop();
                 }
             
                 // Finish game

@@ -108,8 +108,7 @@ public class ScoreAndControls : MonoBehaviour
 	/// </summary>
 	public static void DrawOutline(Rect position, string text, GUIStyle style, Color outColor, int width)
 	{
-		var orignalGUIStyle = style;
-		var tmp = style.normal.textColor;
+		var textColor = style.normal.textColor;
 		style.normal.textColor = outColor;
 		position.x -= 1;
 		GUI.Label(position, text, style);
@@ -121,8 +120,7 @@ public class ScoreAndControls : MonoBehaviour
 		position.y += width;
 		GUI.Label(position, text, style);
 		position.y -= width - 1;
-		style.normal.textColor = tmp;
+		style.normal.textColor = textColor;
 		GUI.Label(position, text, style);
-		style = orignalGUIStyle;
 	}
 }

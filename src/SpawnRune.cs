@@ -27,7 +27,7 @@ public class SpawnRune : MonoBehaviour
 		if (isSpawned) spawnDelay -= Time.deltaTime;
 		if (spawnDelay <= 0)
 		{
-			GameObject _bubble = Instantiate(Rune, Spawn.position, Quaternion.identity) as GameObject;
+			Instantiate(Rune, Spawn.position, Quaternion.identity);
 			hasUsed = true;
 		}
 	}

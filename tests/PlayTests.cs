@@ -147,7 +147,7 @@ public class PlayTests : Game
 		Assert.False(Constants.spawnOnCheckpoint);
 		Assert.Equal(0, Time.timeScale);
 		Assert.Equal(1, Heard("death"));
-		Assert.False(Camera.main.transform.FindChild("Music").audio.isPlaying);
+		Assert.False(Camera.main.transform.FindChild("Music").GetComponent<AudioSource>().isPlaying);
 		Run("frames 110");
 		Assert.Equal(new[] { "BoxTime:00:04", "BoxScore:300" }, Drawn("box"));
 		Run("click ButtonBack", "frames 2");
