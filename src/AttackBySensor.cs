@@ -31,9 +31,9 @@ public class AttackBySensor : MonoBehaviour {
 			currDelay = delay;
 			anim.SetFloat ("AttackTime", currDelay);
 
-			AudioSource snd = transform.GetComponent<AudioSource>();
-			if (AttackSound != null && snd != null) {
-				snd.PlayOneShot (AttackSound);
+			AudioSource aud = transform.GetComponent<AudioSource>();
+			if (AttackSound != null && aud != null) {
+				aud.PlayOneShot (AttackSound);
 			}
 		}
 	}

@@ -11,19 +11,19 @@ public class EatBonusPart : MonoBehaviour {
 	/// Any collision picks the part up, not only the player.
 	/// </summary>
 	void OnCollisionEnter2D(Collision2D collision) {
-		ScoreAndControls Score = Camera.main.GetComponent <ScoreAndControls>();
+		ScoreAndControls score = Camera.main.GetComponent <ScoreAndControls>();
 		
-		Transform scorText = Instantiate(scoreText, transform.position, Quaternion.identity) as Transform;
+		Transform scoreTextInstance = Instantiate(scoreText, transform.position, Quaternion.identity) as Transform;
 		AudioSource.PlayClipAtPoint(sound, Camera.main.transform.position, 1.0f);
 		
 		Destroy(gameObject);
 		
 		// Only records the part on the score object. Saving it is left to the code that reads
 		// bonusPartNumber.
-		Score.bonusPartNumber = partNumber;
+		score.bonusPartNumber = partNumber;
 
-		scorText.position = new Vector3 (scorText.position.x, scorText.position.y, positionZ);
-		scorText.GetChild (0).GetComponent<TextMesh> ().text = "BONUS PART " + partNumber + "!";
+		scoreTextInstance.position = new Vector3 (scoreTextInstance.position.x, scoreTextInstance.position.y, positionZ);
+		scoreTextInstance.GetChild (0).GetComponent<TextMesh> ().text = "BONUS PART " + partNumber + "!";
 	}
 
 } // End Class

@@ -15,7 +15,7 @@ public class EatFruit : MonoBehaviour {
 	private AudioClip sound;
 	
 	void OnCollisionEnter2D(Collision2D collision) {
-		ScoreAndControls Score = Camera.main.GetComponent <ScoreAndControls>();
+		ScoreAndControls score = Camera.main.GetComponent <ScoreAndControls>();
 		
 		currentScore = objectScore;
 		Runes rune = collision.transform.GetComponent<Runes>();
@@ -39,15 +39,15 @@ public class EatFruit : MonoBehaviour {
 				break;
 		}
 		
-		Transform scorText = Instantiate(scoreText, transform.position, Quaternion.identity) as Transform;
+		Transform scoreTextInstance = Instantiate(scoreText, transform.position, Quaternion.identity) as Transform;
 		AudioSource.PlayClipAtPoint(sound, Camera.main.transform.position, 1.0f);
 		
 		Destroy(gameObject);
 		
-		Score.AddScore(currentScore);
+		score.AddScore(currentScore);
 		
-		scorText.position = new Vector3 (scorText.position.x, scorText.position.y, positionZ);
-		scorText.GetChild (0).GetComponent<TextMesh> ().text = currentScore.ToString();
+		scoreTextInstance.position = new Vector3 (scoreTextInstance.position.x, scoreTextInstance.position.y, positionZ);
+		scoreTextInstance.GetChild (0).GetComponent<TextMesh> ().text = currentScore.ToString();
 	}
 
 } // End Class

@@ -20,7 +20,7 @@ public class EatRune : MonoBehaviour {
 	private float positionZ = -0.5f;
 
 	void OnCollisionEnter2D(Collision2D collision) {
-		Transform scorText = Instantiate(scoreText, transform.position, Quaternion.identity) as Transform;
+		Transform scoreTextInstance = Instantiate(scoreText, transform.position, Quaternion.identity) as Transform;
 		AudioSource.PlayClipAtPoint(sound, Camera.main.transform.position, 1.0f);
 		
 		// Destroy takes effect at the end of the frame, so the code below still runs.
@@ -50,8 +50,8 @@ public class EatRune : MonoBehaviour {
 			player.GetLifeRune (runeTime, runeValue);
 		}
 
-		scorText.position = new Vector3 (scorText.position.x, scorText.position.y, positionZ);
-		scorText.GetChild (0).GetComponent<TextMesh> ().text = runeText;
+		scoreTextInstance.position = new Vector3 (scoreTextInstance.position.x, scoreTextInstance.position.y, positionZ);
+		scoreTextInstance.GetChild (0).GetComponent<TextMesh> ().text = runeText;
 	}
 
 } // End Class

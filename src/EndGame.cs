@@ -208,29 +208,29 @@ public class EndGame : MonoBehaviour
 
         GUILayout.BeginVertical();
 
-        int ln = Constants.loadLevelNumber;
+        int levelNumber = Constants.loadLevelNumber;
 
         // The Next button only appears for a level number between 1 and totalLevels. On the last
         // level it opens the outro instead of another level.
-        if (ln >= 1 && ln <= Constants.totalLevels)
+        if (levelNumber >= 1 && levelNumber <= Constants.totalLevels)
         {
             if (GUILayout.Button("", skinVictory.GetStyle("ButtonNext"), GUILayout.MinWidth(10)))
             {
-                if (ln == Constants.totalLevels)
+                if (levelNumber == Constants.totalLevels)
                 {
                     Application.LoadLevel("Outro");
                 }
                 else
                 {
-                    string loadLN = "Level" + (ln + 1);
-                    // If the scene "Level" + (ln + 1) cannot be loaded, the click does nothing and
-                    // the level number is left unchanged.
-                    if (Application.CanStreamedLevelBeLoaded(loadLN))
+                    string nextLevelName = "Level" + (levelNumber + 1);
+                    // If the scene "Level" + (levelNumber + 1) cannot be loaded, the click does nothing
+                    // and the level number is left unchanged.
+                    if (Application.CanStreamedLevelBeLoaded(nextLevelName))
                     {
                         // The target name and number are stored before the Loading scene starts,
                         // so that scene knows which level to open.
-                        Constants.loadLevelName = loadLN;
-                        Constants.loadLevelNumber = ln + 1;
+                        Constants.loadLevelName = nextLevelName;
+                        Constants.loadLevelNumber = levelNumber + 1;
                         Application.LoadLevel("Loading");
                     }
                 }

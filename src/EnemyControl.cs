@@ -76,9 +76,9 @@ public class EnemyControl : MonoBehaviour {
 		shotInstance.transform.localScale = new Vector3((isFacingRight ? -1 : 1) * shotInstance.transform.localScale.x, shotInstance.transform.localScale.y, shotInstance.transform.localScale.z);
 		shotInstance.rigidbody2D.AddForce (new Vector2((isFacingRight ? 1 : -1) * shotForce, 0));
 
-		AudioSource snd = transform.GetComponent<AudioSource>();
-		if (FireSound != null && snd != null) {
-			snd.PlayOneShot(FireSound);
+		AudioSource aud = transform.GetComponent<AudioSource>();
+		if (FireSound != null && aud != null) {
+			aud.PlayOneShot(FireSound);
 		}
 	}
 

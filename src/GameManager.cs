@@ -34,22 +34,22 @@ public class GameManager : MonoBehaviour
 
     public void SpawnPlayer()
     {
-        Transform spn;
+        Transform spawnPoint;
 
         // The checkpoint is used only when it is assigned and the spawnOnCheckpoint flag is set.
         if (checkpoint != null && Constants.spawnOnCheckpoint)
         {
-            spn = checkpoint;
+            spawnPoint = checkpoint;
         }
         else
         {
-            spn = spawn;
+            spawnPoint = spawn;
         }
 
-        newPlayer = Instantiate(player, spn.position, Quaternion.identity) as GameObject;
+        newPlayer = Instantiate(player, spawnPoint.position, Quaternion.identity) as GameObject;
         Constants.player = newPlayer;
         // The player is parented to the spawn point's parent, so it moves with that object.
-        newPlayer.transform.parent = spn.parent;
+        newPlayer.transform.parent = spawnPoint.parent;
 
         // The camera needs the new instance as its target, because the player prefab itself is
         // never in the scene.

@@ -313,19 +313,19 @@ public class GameStarted : MonoBehaviour {
 		
 		GUILayout.FlexibleSpace();
 		
-		LevelNumber mna = GetMonsterName();
+		LevelNumber monster = GetMonsterName();
 
 		GUILayout.BeginVertical();
 
 		GUILayout.Box(
-			(!Constants.langRUS) ? mna.name : mna.nameRUS,
+			(!Constants.langRUS) ? monster.name : monster.nameRUS,
 			MainMenuSkin.GetStyle("MonsterName")
 		);
 
 		GUILayout.Space(0.01f * height);
 
 		GUILayout.Box(
-			(!Constants.langRUS) ? mna.description : mna.descriptionRUS,
+			(!Constants.langRUS) ? monster.description : monster.descriptionRUS,
 			MainMenuSkin.GetStyle("MonsterDescription")
 		);
 		
@@ -383,14 +383,14 @@ public class GameStarted : MonoBehaviour {
 		// Page number from camera x, e.g. x = 40 with a step of 20 gives page 3; it is matched
 		// against LevelNumber.level, so those values must start at 1.
 		int num = (int)( cam.transform.position.x / camStep) + 1;
-		LevelNumber mna = null;
+		LevelNumber monster = null;
 		for (int i = 0; i < MonstersBlock.childCount; i++) {
 			if (MonstersBlock.GetChild(i).GetComponent<LevelNumber>().level == num) {
-				mna = MonstersBlock.GetChild(i).GetComponent<LevelNumber>();
+				monster = MonstersBlock.GetChild(i).GetComponent<LevelNumber>();
 			}
 		}
 		// Null when no child has a matching level, which the page drawing code does not check.
-		return mna;
+		return monster;
 	}
 
 	/// <summary>

@@ -11,22 +11,22 @@ public class GoNext : MonoBehaviour {
 	public bool loadIntro = true;
 	public float showTime = 40.0f;
 
-	private float tm;
+	private float timeLeft;
 
 	// Use this for initialization
 	void Start () {
 		AudioListener.pause = !Constants.soundOn;
 		Time.timeScale = 1;
 
-		tm = showTime;
+		timeLeft = showTime;
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		if (Input.GetKey(KeyCode.Escape) || tm < 0.0f) {
+		if (Input.GetKey(KeyCode.Escape) || timeLeft < 0.0f) {
 			LoadNextLevel();
 		}
-		tm -= Time.deltaTime;
+		timeLeft -= Time.deltaTime;
 	}
 
 	private void OnGUI() {

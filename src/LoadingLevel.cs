@@ -7,13 +7,13 @@ using UnityEngine;
 public class LoadingLevel : MonoBehaviour {
 	public string levelName;
 	public Texture2D loadTexture;
-	private AsyncOperation AsOp;
+	private AsyncOperation loadOperation;
 	private float progress;
 
 	// Use this for initialization
 	void Start () {
-		AsOp = Application.LoadLevelAsync(levelName);
-		AsOp.allowSceneActivation = false;
+		loadOperation = Application.LoadLevelAsync(levelName);
+		loadOperation.allowSceneActivation = false;
 	}
 
 	void OnGUI(){
@@ -23,16 +23,16 @@ public class LoadingLevel : MonoBehaviour {
 			// whatever the real load state; it stays at 100 once reached.
 			progress +=Time.deltaTime*25;
 		}
-		int aa = Mathf.Min(Mathf.RoundToInt(progress), 100);
+		int shownPercent = Mathf.Min(Mathf.RoundToInt(progress), 100);
 		// An async load with activation disabled stops at 0.9; a click or touch then lets it in.
-		if (AsOp.progress == 0.9f && aa == 100) {
+		if (loadOperation.progress == 0.9f && shownPercent == 100) {
 			GUI.Label(new Rect(Screen.width/2-100, Screen.height/2+100, 200, 200),"Touch to continue");
 			if (Input.GetMouseButtonDown(0) || (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began))
-				AsOp.allowSceneActivation = true;
+				loadOperation.allowSceneActivation = true;
 		}
-		if (AsOp!=null)
+		if (loadOperation!=null)
 		{
-			GUI.Label(new Rect(Screen.width/2-100, Screen.height/2+100, 200, 200),aa+"%");
+			GUI.Label(new Rect(Screen.width/2-100, Screen.height/2+100, 200, 200),shownPercent+"%");
 
 			GUI.DrawTexture(new Rect(Screen.width/2-100,progress/100*Screen.height/2+300,Screen.width/2, 30),loadTexture);
 		}

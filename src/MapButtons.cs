@@ -48,8 +48,8 @@ public class MapButtons : MonoBehaviour
 		{
 			// Needs scene objects named "Level1" up to "Level<totalLevels>", each with a "level"
 			// child.
-			Transform tstLevel = GameObject.Find("Level" + i.ToString()).transform.FindChild("level");
-			Animator animLevel = tstLevel.GetComponent<Animator>();
+			Transform level = GameObject.Find("Level" + i.ToString()).transform.FindChild("level");
+			Animator animLevel = level.GetComponent<Animator>();
 			if (animLevel == null) continue;
 			if (i < currentLevel)
 			{
@@ -66,7 +66,7 @@ public class MapButtons : MonoBehaviour
 				animLevel.SetBool("isAvailable", false);
 				animLevel.SetBool("isCompleted", false);
 				// Levels past the current one are hidden as well as marked unavailable.
-				tstLevel.gameObject.SetActive(false);
+				level.gameObject.SetActive(false);
 			}
 		}
 		oldButton = GameObject.Find("Level" + selectedLevel.ToString()).transform.FindChild("button");
@@ -98,8 +98,8 @@ public class MapButtons : MonoBehaviour
 	
 	void checkTouch(Vector3 pos)
 	{
-		Vector3 wp = Camera.main.ScreenToWorldPoint(pos);
-		Collider2D col = Physics2D.OverlapPoint(new Vector2(wp.x, wp.y));
+		Vector3 worldPoint = Camera.main.ScreenToWorldPoint(pos);
+		Collider2D col = Physics2D.OverlapPoint(new Vector2(worldPoint.x, worldPoint.y));
 		// A hit collider without LevelNumber throws here. Level 0 means nothing was hit.
 		int lvl = col ? col.transform.GetComponent<LevelNumber>().level : 0;
 		

@@ -73,13 +73,13 @@ public class PlayerControl : MonoBehaviour
         if (isPlatformGame)
         {
            
-                GameObject temp = Instantiate(controls, new Vector3(0, 0, 10), Quaternion.identity) as GameObject;
+                GameObject controlsObject = Instantiate(controls, new Vector3(0, 0, 10), Quaternion.identity) as GameObject;
 
-                buttonLeft = temp.transform.FindChild("ButtonLeft");
-                buttonRight = temp.transform.FindChild("ButtonRight");
-                buttonJump = temp.transform.FindChild("ButtonJump");
-                buttonDown = temp.transform.FindChild("ButtonDown");
-                foreach (TouchLogic button in temp.GetComponentsInChildren<TouchLogic>()) button.player = transform;
+                buttonLeft = controlsObject.transform.FindChild("ButtonLeft");
+                buttonRight = controlsObject.transform.FindChild("ButtonRight");
+                buttonJump = controlsObject.transform.FindChild("ButtonJump");
+                buttonDown = controlsObject.transform.FindChild("ButtonDown");
+                foreach (TouchLogic button in controlsObject.GetComponentsInChildren<TouchLogic>()) button.player = transform;
            
         }
         
@@ -621,9 +621,9 @@ public class PlayerControl : MonoBehaviour
         GameManager gm = Camera.main.GetComponent<GameManager>();
         // Finds the spawned copy by the "(Clone)" suffix Unity gives instantiated objects,
         // destroys it and spawns anew.
-        GameObject temp = GameObject.Find(gm.player.name + "(Clone)");
+        GameObject spawnedPlayer = GameObject.Find(gm.player.name + "(Clone)");
 
-        Destroy(temp);
+        Destroy(spawnedPlayer);
 
         gm.SpawnPlayer();
         

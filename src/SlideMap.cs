@@ -16,14 +16,14 @@ public class SlideMap : MonoBehaviour
 
 	public float scale = 1000.0f;
 
-	private bool isplatformGame;
+	private bool isPlatformGame;
  
 	// Use this for initialization
 	void Start()
 	{
 		if (Application.platform == RuntimePlatform.Android ||
 		    Application.platform == RuntimePlatform.IPhonePlayer) {
-			isplatformGame = true;
+			isPlatformGame = true;
 		}
 
 		int n = this.transform.GetComponent<MapButtons>().selectedLevel;
@@ -41,7 +41,7 @@ public class SlideMap : MonoBehaviour
 	void Update()
 	{
 		// Platform Game
-		if (isplatformGame) {
+		if (isPlatformGame) {
 			if (Input.GetKey(KeyCode.Escape))
 				Application.LoadLevel("Menu");
 		

@@ -27,17 +27,17 @@ public class SuperJump : MonoBehaviour
 		collision.transform.rigidbody2D.velocity = Vector2.zero;
 		collision.transform.rigidbody2D.AddForce(new Vector2(jumpSpeed, jumpPower));
 		anim.SetBool("isJump", true);
-		AudioClip rndRun;
+		AudioClip clip;
 		// Random.Range with int arguments excludes the upper bound, so this yields 1 to 3.
 		int rnd = Random.Range(1, 4);	// Выбор случайного аудио
 		switch (rnd)
 		{
-			case 1: rndRun = Fire1; break;
-			case 2: rndRun = Fire2; break;
-			case 3: rndRun = Fire3; break;
-			default: rndRun = Fire1; break;
+			case 1: clip = Fire1; break;
+			case 2: clip = Fire2; break;
+			case 3: clip = Fire3; break;
+			default: clip = Fire1; break;
 		}
-		AudioSource.PlayClipAtPoint(rndRun, Camera.main.transform.position);
+		AudioSource.PlayClipAtPoint(clip, Camera.main.transform.position);
 	}
 	
 	void OnCollisionExit2D(Collision2D collision)
