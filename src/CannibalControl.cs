@@ -44,7 +44,7 @@ public class CannibalControl : MonoBehaviour {
 		RaycastHit2D ray = Physics2D.Raycast(eye.position, isFacingRight ? Vector2.right : -Vector2.right, eyeRange, player);
 		RaycastHit2D ray_shot = Physics2D.Raycast(eye.position, isFacingRight ? Vector2.right : -Vector2.right, shotRange, player);
 		// Looks for ground below the eye. With no ground ahead, the enemy turns at ledges.
-		RaycastHit2D ray_eye = Physics2D.Raycast(eye.position, -Vector2.up, 3, ground);
+		RaycastHit2D ray_ground = Physics2D.Raycast(eye.position, -Vector2.up, 3, ground);
 
 		if (ray.collider != null && ray_shot.collider == null) {
 			// The sight sound plays only when the player is first seen, not on every frame.
@@ -67,7 +67,7 @@ public class CannibalControl : MonoBehaviour {
 			anim.SetBool ("canFire", true);
 		}
 
-		if (ray_eye.collider == null && curSpeed > 0) {
+		if (ray_ground.collider == null && curSpeed > 0) {
 			Flip();
 		}
 

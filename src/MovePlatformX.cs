@@ -13,7 +13,7 @@ public class MovePlatformX : MonoBehaviour
 
     private float posX;
     private float curDelay;
-    private bool isFacingRight;
+    private bool isReturning;
 
     void Start()
     {
@@ -36,11 +36,11 @@ public class MovePlatformX : MonoBehaviour
         }
         else if (curDelay <= 0.0f && moveRight)
         {
-            player.GetComponent<PlayerControl>().SetPlatformSpeed(((isFacingRight) ? -1 : 1) * maxSpeed);
+            player.GetComponent<PlayerControl>().SetPlatformSpeed(((isReturning) ? -1 : 1) * maxSpeed);
         }
         else if (curDelay <= 0.0f && !moveRight)
         {
-            player.GetComponent<PlayerControl>().SetPlatformSpeed(((isFacingRight) ? 1 : -1) * maxSpeed);
+            player.GetComponent<PlayerControl>().SetPlatformSpeed(((isReturning) ? 1 : -1) * maxSpeed);
         }
     }
     /// <summary>
@@ -70,23 +70,23 @@ public class MovePlatformX : MonoBehaviour
         {
             if (moveRight)
             {
-                // isFacingRight false is the outward leg. With a start x of 2 and distance 10, it
+                // isReturning false is the outward leg. With a start x of 2 and distance 10, it
                 // turns back past 12 and out again below 2.
-                if (!isFacingRight && (transform.position.x - posX) > distance || isFacingRight && transform.position.x < posX)
+                if (!isReturning && (transform.position.x - posX) > distance || isReturning && transform.position.x < posX)
                 {
                     curDelay = delayTime;
-                    isFacingRight = !isFacingRight;
+                    isReturning = !isReturning;
                 }
-                rigidbody2D.velocity = new Vector2(((isFacingRight) ? -1 : 1) * maxSpeed, rigidbody2D.velocity.y);
+                rigidbody2D.velocity = new Vector2(((isReturning) ? -1 : 1) * maxSpeed, rigidbody2D.velocity.y);
             }
             else
             {
-                if (!isFacingRight && (posX - transform.position.x) > distance || isFacingRight && transform.position.x > posX)
+                if (!isReturning && (posX - transform.position.x) > distance || isReturning && transform.position.x > posX)
                 {
                     curDelay = delayTime;
-                    isFacingRight = !isFacingRight;
+                    isReturning = !isReturning;
                 }
-                rigidbody2D.velocity = new Vector2(((isFacingRight) ? 1 : -1) * maxSpeed, rigidbody2D.velocity.y);
+                rigidbody2D.velocity = new Vector2(((isReturning) ? 1 : -1) * maxSpeed, rigidbody2D.velocity.y);
             }
         }
     }

@@ -16,7 +16,7 @@ public class MovePlatformY : MonoBehaviour
     private AudioSource aud;
     private float posY;
     private float curDelay;
-    private bool isFacingTop;
+    private bool isReturning;
     void Start()
     {
         curDelay = delayTime;
@@ -35,17 +35,17 @@ public class MovePlatformY : MonoBehaviour
         {
             if (moveUp)
             {
-                // isFacingTop false is the outward leg. With a start y of 1 and distance 3, it
+                // isReturning false is the outward leg. With a start y of 1 and distance 3, it
                 // turns back above 4 and out again below 1.
-                if (!isFacingTop && transform.position.y - posY > distance || isFacingTop && transform.position.y < posY)
+                if (!isReturning && transform.position.y - posY > distance || isReturning && transform.position.y < posY)
                 {
                     curDelay = delayTime;
-                    isFacingTop = !isFacingTop;
+                    isReturning = !isReturning;
                     // Sounds play only at a turn: soundUp before a leg up, soundDown before a leg
                     // down. Both are skipped unless soundUp and an AudioSource exist.
                     if (soundUp != null && aud != null)
                     {
-                        if (isFacingTop)
+                        if (isReturning)
                         {
                             aud.PlayOneShot(soundDown);
                         }
@@ -55,17 +55,17 @@ public class MovePlatformY : MonoBehaviour
                         }
                     }
                 }
-                rigidbody2D.velocity = new Vector2(rigidbody2D.velocity.x, ((isFacingTop) ? -1 : 1) * maxSpeed);
+                rigidbody2D.velocity = new Vector2(rigidbody2D.velocity.x, ((isReturning) ? -1 : 1) * maxSpeed);
             }
             else
             {
-                if (!isFacingTop && posY - transform.position.y > distance || isFacingTop && transform.position.y > posY)
+                if (!isReturning && posY - transform.position.y > distance || isReturning && transform.position.y > posY)
                 {
                     curDelay = delayTime;
-                    isFacingTop = !isFacingTop;
+                    isReturning = !isReturning;
                     if (soundUp != null && aud != null)
                     {
-                        if (isFacingTop)
+                        if (isReturning)
                         {
                             aud.PlayOneShot(soundUp);
                         }
@@ -75,7 +75,7 @@ public class MovePlatformY : MonoBehaviour
                         }
                     }
                 }
-                rigidbody2D.velocity = new Vector2(rigidbody2D.velocity.x, ((isFacingTop) ? 1 : -1) * maxSpeed);
+                rigidbody2D.velocity = new Vector2(rigidbody2D.velocity.x, ((isReturning) ? 1 : -1) * maxSpeed);
             }
         }
     }

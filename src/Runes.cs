@@ -226,7 +226,7 @@ public class Runes : MonoBehaviour
 	void OnGUI()
 	{
 		// A margin of 1% of screen height keeps the icons off the top edge.
-		float velBorder = Screen.height * 0.01f;
+		float margin = Screen.height * 0.01f;
 		float gap = 4f;
 		// Icon size is the texture size times 1.5 times Constants.aspect; the start position uses
 		// the immortal texture's width for every rune, so all rune textures are assumed to share
@@ -268,8 +268,8 @@ public class Runes : MonoBehaviour
 		Rect boxPos, timePos;
 		if (hasImmortal)
 		{
-			boxPos = new Rect(xpos, velBorder, texRuneImmortal.width * scale, texRuneImmortal.height * scale);
-			timePos = new Rect(xpos, velBorder + texRuneImmortal.height * scale, texRuneImmortal.width * scale, texRuneImmortal.height * scale);
+			boxPos = new Rect(xpos, margin, texRuneImmortal.width * scale, texRuneImmortal.height * scale);
+			timePos = new Rect(xpos, margin + texRuneImmortal.height * scale, texRuneImmortal.width * scale, texRuneImmortal.height * scale);
 			xpos = xpos + texRuneImmortal.width * scale + gap;
 			GUI.DrawTexture(boxPos, texRuneImmortal);
 			// Ceil shows 2.3 seconds left as 3, so the counter reads 1 until the rune ends.
@@ -277,48 +277,48 @@ public class Runes : MonoBehaviour
 		}
 		if (hasSpeed)
 		{
-			boxPos = new Rect(xpos, velBorder, texRuneSpeed.width * scale, texRuneSpeed.height * scale);
-			timePos = new Rect(xpos, velBorder + texRuneSpeed.height * scale, texRuneSpeed.width * scale, texRuneSpeed.height * scale);
+			boxPos = new Rect(xpos, margin, texRuneSpeed.width * scale, texRuneSpeed.height * scale);
+			timePos = new Rect(xpos, margin + texRuneSpeed.height * scale, texRuneSpeed.width * scale, texRuneSpeed.height * scale);
 			xpos = xpos + texRuneSpeed.width * scale + gap;
 			GUI.DrawTexture(boxPos, texRuneSpeed);
 			ScoreAndControls.DrawOutline(timePos, Mathf.Ceil(curTimeSpeed).ToString(), skin.GetStyle("Rune"), Color.black, 2);
 		}
 		if (hasPower)
 		{
-			boxPos = new Rect(xpos, velBorder, texRunePower.width * scale, texRunePower.height * scale);
-			timePos = new Rect(xpos, velBorder + texRunePower.height * scale, texRunePower.width * scale, texRunePower.height * scale);
+			boxPos = new Rect(xpos, margin, texRunePower.width * scale, texRunePower.height * scale);
+			timePos = new Rect(xpos, margin + texRunePower.height * scale, texRunePower.width * scale, texRunePower.height * scale);
 			xpos = xpos + texRunePower.width * scale + gap;
 			GUI.DrawTexture(boxPos, texRunePower);
 			ScoreAndControls.DrawOutline(timePos, Mathf.Ceil(curTimePower).ToString(), skin.GetStyle("Rune"), Color.black, 2);
 		}
 		if (hasSlow)
 		{
-			boxPos = new Rect(xpos, velBorder, texRuneSlow.width * scale, texRuneSlow.height * scale);
-			timePos = new Rect(xpos, velBorder + texRuneSlow.height * scale, texRuneSlow.width * scale, texRuneSlow.height * scale);
+			boxPos = new Rect(xpos, margin, texRuneSlow.width * scale, texRuneSlow.height * scale);
+			timePos = new Rect(xpos, margin + texRuneSlow.height * scale, texRuneSlow.width * scale, texRuneSlow.height * scale);
 			xpos = xpos + texRuneSlow.width * scale + gap;
 			GUI.DrawTexture(boxPos, texRuneSlow);
 			ScoreAndControls.DrawOutline(timePos, Mathf.Ceil(curTimeSlow).ToString(), skin.GetStyle("Rune"), Color.black, 2);
 		}
 		if (hasReach)
 		{
-			boxPos = new Rect(xpos, velBorder, texRuneReach.width * scale, texRuneReach.height * scale);
-			timePos = new Rect(xpos, velBorder + texRuneReach.height * scale, texRuneReach.width * scale, texRuneReach.height * scale);
+			boxPos = new Rect(xpos, margin, texRuneReach.width * scale, texRuneReach.height * scale);
+			timePos = new Rect(xpos, margin + texRuneReach.height * scale, texRuneReach.width * scale, texRuneReach.height * scale);
 			xpos = xpos + texRuneReach.width * scale + gap;
 			GUI.DrawTexture(boxPos, texRuneReach);
 			ScoreAndControls.DrawOutline(timePos, Mathf.Ceil(curTimeReach).ToString(), skin.GetStyle("Rune"), Color.black, 2);
 		}
 		if (hasLight)
 		{
-			boxPos = new Rect(xpos, velBorder, texRuneLight.width * scale, texRuneLight.height * scale);
-			timePos = new Rect(xpos, velBorder + texRuneLight.height * scale, texRuneLight.width * scale, texRuneLight.height * scale);
+			boxPos = new Rect(xpos, margin, texRuneLight.width * scale, texRuneLight.height * scale);
+			timePos = new Rect(xpos, margin + texRuneLight.height * scale, texRuneLight.width * scale, texRuneLight.height * scale);
 			xpos = xpos + texRuneLight.width * scale + gap;
 			GUI.DrawTexture(boxPos, texRuneLight);
 			ScoreAndControls.DrawOutline(timePos, Mathf.Ceil(curTimeLight).ToString(), skin.GetStyle("Rune"), Color.black, 2);
 		}
 		if (hasLife)
 		{
-			boxPos = new Rect(xpos, velBorder, texRuneLife.width * scale, texRuneLife.height * scale);
-			timePos = new Rect(xpos, velBorder + texRuneLife.height * scale, texRuneLife.width * scale, texRuneLife.height * scale);
+			boxPos = new Rect(xpos, margin, texRuneLife.width * scale, texRuneLife.height * scale);
+			timePos = new Rect(xpos, margin + texRuneLife.height * scale, texRuneLife.width * scale, texRuneLife.height * scale);
 			xpos = xpos + texRuneLife.width * scale + gap;
 			GUI.DrawTexture(boxPos, texRuneLife);
 			ScoreAndControls.DrawOutline(timePos, Mathf.Ceil(curTimeLife).ToString(), skin.GetStyle("Rune"), Color.black, 2);

@@ -75,12 +75,12 @@ public class ScoreAndControls : MonoBehaviour
 		// box 5 characters wide.
 		float width = skin.GetStyle("Box").fontSize * 0.7f;
 		float height = skin.GetStyle("Box").fontSize;
-		float velBorder = Screen.height * 0.01f;
+		float margin = Screen.height * 0.01f;
 
 		showTime = ConvertTime(currentTime);
 
-		DrawOutline(new Rect(Screen.width - 8*width - velBorder, velBorder, 8 * width, height), currentScoreStr, skin.GetStyle("Box"), Color.black, 3);
-		DrawOutline(new Rect(velBorder, velBorder, 5 * width, height), showTime, skin.GetStyle("Box"), Color.black, 3);
+		DrawOutline(new Rect(Screen.width - 8*width - margin, margin, 8 * width, height), currentScoreStr, skin.GetStyle("Box"), Color.black, 3);
+		DrawOutline(new Rect(margin, margin, 5 * width, height), showTime, skin.GetStyle("Box"), Color.black, 3);
 	}
 	
 	string ConvertTime(float time)
